@@ -287,7 +287,7 @@ namespace LE_Queue
 				bool hasSelection = false;
 				foreach (DataGridViewRow r in this.dataGridViewFiles.Rows)
 				{
-					if ((bool)r.Cells[0].Value)
+					if (Convert.ToBoolean(r.Cells[0].Value))
 					{
 						hasSelection = true;
 						break;
@@ -363,7 +363,11 @@ namespace LE_Queue
 
 		private void Open(DataGridViewRow r)
 		{
-			Process.Start(Path.Combine(this.textBoxFolder.Text, r.Cells[1].Value.ToString()));
+			string p = Path.Combine(this.textBoxFolder.Text, r.Cells[1].Value.ToString());
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				Process.Start("xdg-open", "\"" + p + "\"");
+			else
+				Process.Start(p);
         }
 
 		private void buttonDelete_Click(object sender, EventArgs e)
@@ -548,8 +552,8 @@ namespace LE_Queue
 					string f1 = this.queues[this.current];
 					this.queues.Remove(this.current);
 					this.queues[q1] = f1;
-					this.toolStripComboBoxQueue.Items.RemoveAt(this.toolStripComboBoxQueue.SelectedIndex);
 					this.mask = true;
+					this.toolStripComboBoxQueue.Items.RemoveAt(this.toolStripComboBoxQueue.SelectedIndex);
 					this.toolStripComboBoxQueue.SelectedIndex = this.toolStripComboBoxQueue.Items.Add(q1);
 					this.mask = false;
 					using (RegistryKey k = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GalviVel\\BelsaRel"))
