@@ -231,7 +231,7 @@ namespace BraviFen
             List<string> ret = new List<string>();
             try
             {
-                String dir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel";
+                String dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel");
                 Directory.CreateDirectory(dir);
                 foreach (String path in Directory.GetFiles(dir, "*.prf"))
                 {
@@ -551,7 +551,7 @@ namespace BraviFen
             {
                 if (name.Length > 0)
                 {
-                    String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + name + ".prf";
+                    String path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", name + ".prf");
                     document.Save(path);
                 }
                 else
@@ -578,7 +578,7 @@ namespace BraviFen
             XmlDocument document = new XmlDocument();
             try
             {
-                String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + profileName + ".prf";
+                String path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", profileName + ".prf");
                 if (!File.Exists(path))
                 {
                     return;
@@ -619,7 +619,7 @@ namespace BraviFen
                 }
                 else
                 {
-                    String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + name + ".prf";
+                    String path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", name + ".prf");
                     if (!File.Exists(path))
                     {
                         return false;
@@ -1023,7 +1023,7 @@ namespace BraviFen
             }
             try
             {
-                String path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + comboBoxProfiles.SelectedItem.ToString() + ".prf";
+                String path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", comboBoxProfiles.SelectedItem.ToString() + ".prf");
                 File.Delete(path);
 
                 comboBoxProfiles.Items.RemoveAt(comboBoxProfiles.SelectedIndex);
@@ -1802,8 +1802,8 @@ namespace BraviFen
                 {
                     maskEvents = true;
 
-                    String oldName = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + comboBoxProfiles.SelectedItem.ToString() + ".prf";
-                    String newName = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\BelsaRel\\" + k.NewName + ".prf";
+                    String oldName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", comboBoxProfiles.SelectedItem.ToString() + ".prf");
+                    String newName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel", k.NewName + ".prf");
                     File.Move(oldName, newName);
                     comboBoxProfiles.Items.RemoveAt(comboBoxProfiles.SelectedIndex);
                     comboBoxProfiles.SelectedIndex = comboBoxProfiles.Items.Add(k.NewName);

@@ -144,6 +144,7 @@ namespace BraviFen
             this.redCheckBoxSave.Name = "redCheckBoxSave";
             this.redCheckBoxSave.Radio = false;
             this.redCheckBoxSave.UseVisualStyleBackColor = true;
+            this.redCheckBoxSave.CheckedChanged += new System.EventHandler(this.checkBoxSave_CheckedChanged);
             // 
             // inputControlPw
             // 

@@ -59,7 +59,7 @@ namespace BraviFen
                 return;
 
             using (Microsoft.Win32.RegistryKey rk =
-              Registry.CurrentUser.CreateSubKey(@"Software\Northwind Systems\BelsaRel"))
+              Registry.CurrentUser.CreateSubKey(@"Software\GalviVel\BelsaRel"))
             {
                 redCheckBoxSave.Checked = rk.GetValue("save-credentials", "yes").ToString() == "yes";
                 if (redCheckBoxSave.Checked)
@@ -162,7 +162,7 @@ namespace BraviFen
         public void Save(bool all)
         {
             using (Microsoft.Win32.RegistryKey rk =
-              Registry.CurrentUser.CreateSubKey(@"Software\Northwind Systems\BelsaRel"))
+              Registry.CurrentUser.CreateSubKey(@"Software\GalviVel\BelsaRel"))
             {
                 rk.SetValue("save-credentials", redCheckBoxSave.Checked ? "yes" : "no");
                 rk.SetValue("auto-connect", redCheckBoxAuto.Checked ? "yes" : "no");

@@ -1075,6 +1075,8 @@ namespace BraviFen
 					dataGridViewDocuments.Rows[ndx].Selected = true;
 					Doc d = new Doc(mainControl1);
 					d.VsPdf = vsViewer1.GetOrigPdf();
+					// the letter owns the document now: the viewer no longer disposes it
+					vsViewer1.SetPdf(d.VsPdf, false);
 					d.Address = mainControl1.Address;
 					d.International = International(d.Address);
 					dataGridViewDocuments.Rows[ndx].Cells[1].Value = NormalizeAddress(mainControl1.Address);
@@ -3318,6 +3320,7 @@ namespace BraviFen
 		private RedCheckBox redCheckBoxAll;
 		private RoundButton roundButtonDelete;
 		private RoundButton roundButtonMerge;
+		private RoundButton roundButtonOrder;
 		private RoundButton roundButtonSplitPage;
 		private RoundButton roundButtonCancel;
 		private RoundButton roundButtonPrint;
@@ -3414,6 +3417,7 @@ namespace BraviFen
 			this.roundButtonNational = new RoundButton();
 			this.roundButtonSplitPage = new RoundButton();
 			this.roundButtonMerge = new RoundButton();
+			this.roundButtonOrder = new RoundButton();
 			this.roundButtonDelete = new RoundButton();
 			this.label11 = new Label();
 			this.redCheckBoxInternational = new RedCheckBox();
@@ -3729,6 +3733,7 @@ namespace BraviFen
 			this.panel6.Controls.Add(this.roundButtonNational);
 			this.panel6.Controls.Add(this.roundButtonSplitPage);
 			this.panel6.Controls.Add(this.roundButtonMerge);
+			this.panel6.Controls.Add(this.roundButtonOrder);
 			this.panel6.Controls.Add(this.roundButtonDelete);
 			this.panel6.Controls.Add(this.label11);
 			this.panel6.Controls.Add(this.redCheckBoxInternational);
@@ -3836,6 +3841,16 @@ namespace BraviFen
 			this.roundButtonMerge.Name = "roundButtonMerge";
 			this.roundButtonMerge.UseVisualStyleBackColor = false;
 			this.roundButtonMerge.Click += new EventHandler(this.roundButtonMerge_Click);
+			// 
+			// roundButtonOrder
+			// 
+			resources.ApplyResources(this.roundButtonOrder, "roundButtonOrder");
+			this.roundButtonOrder.FaceColor = System.Drawing.Color.FromArgb(60, 160, 81);
+			this.roundButtonOrder.ForeColor = System.Drawing.Color.White;
+			this.roundButtonOrder.HoverColor = System.Drawing.Color.FromArgb(80, 180, 100);
+			this.roundButtonOrder.Name = "roundButtonOrder";
+			this.roundButtonOrder.UseVisualStyleBackColor = false;
+			this.roundButtonOrder.Click += new EventHandler(this.roundButtonOrder_Click);
 			// 
 			// roundButtonDelete
 			// 

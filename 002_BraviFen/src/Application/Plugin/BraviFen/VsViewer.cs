@@ -756,7 +756,9 @@ namespace BraviFen
         /// <include file='xmldoc.xml' path='doc/*'/>
         public void SetVisualTool()
         {
-            if (toolStripButtonText.Checked)
+            if (toolStripButtonSelection.Checked)
+                imageViewer1.VisualTool = toolStripButtonColor.Checked ? compoziteSelectGrayTool : selectTool;
+            else if (toolStripButtonText.Checked)
             {
                 if (toolStripButtonColor.Checked)
                     imageViewer1.VisualTool = compositeTextGrayTool;
@@ -1635,21 +1637,25 @@ namespace BraviFen
             // 
             resources.ApplyResources(this.firstPageToolStripMenuItem, "firstPageToolStripMenuItem");
             this.firstPageToolStripMenuItem.Name = "firstPageToolStripMenuItem";
+            this.firstPageToolStripMenuItem.Click += new System.EventHandler(this.toolStripButtonFirst_Click);
             // 
             // previousPageToolStripMenuItem
             // 
             resources.ApplyResources(this.previousPageToolStripMenuItem, "previousPageToolStripMenuItem");
             this.previousPageToolStripMenuItem.Name = "previousPageToolStripMenuItem";
+            this.previousPageToolStripMenuItem.Click += new System.EventHandler(this.toolStripButtonPrev_Click);
             // 
             // nextPageToolStripMenuItem
             // 
             resources.ApplyResources(this.nextPageToolStripMenuItem, "nextPageToolStripMenuItem");
             this.nextPageToolStripMenuItem.Name = "nextPageToolStripMenuItem";
+            this.nextPageToolStripMenuItem.Click += new System.EventHandler(this.toolStripButtonNext_Click);
             // 
             // lastPageToolStripMenuItem
             // 
             resources.ApplyResources(this.lastPageToolStripMenuItem, "lastPageToolStripMenuItem");
             this.lastPageToolStripMenuItem.Name = "lastPageToolStripMenuItem";
+            this.lastPageToolStripMenuItem.Click += new System.EventHandler(this.toolStripButtonLast_Click);
             // 
             // toolStripMenuItemCopy
             // 

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace BraviFen
+{
+    /// <summary>
+    /// Werkzeugleiste des Betrachters
+    /// </summary>
+    public class MyToolStrip : ToolStrip
+    {
+        public MyToolStrip()
+        {
+            RenderMode = ToolStripRenderMode.System;
+        }
+    }
+}
