@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds LE-Queue, BraviFen, the stand-ins and the tests into bin/, then runs the tests under Xvfb.
+# Builds LE-Queue, BraviFen, the stand-ins and the tests into bin/, then runs the tests under Xvfb
+# with a BelsaRel service stand-in of their own on 127.0.0.1:8766.
 # ./build.sh          build and test
 # ./build.sh --build  build only
 set -euo pipefail
@@ -11,4 +12,10 @@ gcc -shared -fPIC -O2 -o bin/libKernel32Events.so stubs/Kernel32/kernel32.c
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 # the tests keep their registry (Mono: ~/.mono/registry) in a home of their own
 export HOME=$(mktemp -d)
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/LEQueue.Tests.dll -noshadow "$@"
+# its own service stand-in for the tests, keeping the letters sent in the temporary home
+export BELSAREL_LETTERS="$HOME/letters"
+mono bin/BelsaRelService.exe http://127.0.0.1:8766/BelsaRel/ "$BELSAREL_LETTERS" > "$HOME/service.log" &
+service=$!
+trap 'kill $service' EXIT
+for i in $(seq 100); do grep -q listening "$HOME/service.log" && break; sleep 0.2; done
+xvfb-run -a -s "-screen 0 1400x1000x24" mono "$runner" bin/LEQueue.Tests.dll bin/BraviFen.Tests.dll -noshadow -noappdomain "$@"

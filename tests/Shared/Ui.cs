@@ -97,10 +97,16 @@ namespace Tests
                 forms.Add(f);
             foreach (Form f in forms)
             {
-                if (!f.Modal || !f.Visible || answers.Count == 0)
+                if (!f.Modal || !f.Visible)
                     continue;
-                if (answers[0](f))
+                if (answers.Count > 0 && answers[0](f))
                     answers.RemoveAt(0);
+                else if (answers.Count == 0 && f.GetType().FullName.Contains("MessageBoxForm"))
+                {
+                    // a message box that no test expects is kept and closed
+                    messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
+                    f.DialogResult = DialogResult.Cancel;
+                }
             }
         }
 
