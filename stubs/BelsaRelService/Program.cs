@@ -25,7 +25,7 @@ namespace BelsaRelService
         // The four rectangles Service.Rects falls back to, in mm: address window, registered label, margin, split area.
         private static readonly int[][] indicators =
         {
-            new[] { 21, 45, 85, 45 }, new[] { 6, 126, 6, 6 }, new[] { 3, 3, 204, 291 }, new[] { 22, 67, 22, 83 }
+            new[] { 21, 45, 85, 45 }, new[] { 6, 126, 6, 6 }, new[] { 3, 3, 204, 291 }, new[] { 22, 67, 83, 22 }
         };
 
         private class Refusal : Exception

@@ -40,7 +40,7 @@ namespace BraviFen
                 }
                 if (rects.Count == 3)
                 {
-                    rects.Add(new Rect() { pen = new PdfPen(Color.Red), name = "", rect = new RectangleF(new PointF(22, 67),new SizeF(22, 83)) });
+                    rects.Add(new Rect() { pen = new PdfPen(Color.Red), name = "", rect = new RectangleF(new PointF(22, 67),new SizeF(83, 22)) });
                 }
                 return rects.ToArray();
             }
