@@ -35,6 +35,13 @@ namespace BraviFen.Tests
             config.AppSettings.Settings.Add("url", Environment.GetEnvironmentVariable("BELSAREL_URL") ?? "http://127.0.0.1:8766/BelsaRel/");
         }
 
+        // the setting "url" that LoginControl reads
+        protected static KeyValueConfigurationElement Url()
+        {
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return ((Configuration)system.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system)).AppSettings.Settings["url"];
+        }
+
         protected App()
         {
             // Mono keeps deleted keys open, so the values are cleared instead
@@ -44,6 +51,7 @@ namespace BraviFen.Tests
                     k.DeleteValue(v);
                 k.SetValue("auto-connect", "no");
             }
+            Program.mainForm = null;
             Directory.CreateDirectory(root);
         }
 
@@ -70,6 +78,9 @@ namespace BraviFen.Tests
         {
             Program.starting = true;
             Program.mainForm = null;
+            // one viewer a process uses the temporary file: a window of an earlier start lets go of it
+            if (Program.pdfStream != null)
+                Program.pdfStream.Dispose();
             Program.SetFiles(args);
             Login login = new Login(null);
             login.Show();

@@ -101,7 +101,7 @@ namespace Tests
                     continue;
                 if (answers.Count > 0 && answers[0](f))
                     answers.RemoveAt(0);
-                else if (answers.Count == 0 && f.GetType().FullName.Contains("MessageBoxForm"))
+                else if (f.GetType().FullName.Contains("MessageBoxForm"))
                 {
                     // a message box that no test expects is kept and closed
                     messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
@@ -132,6 +132,11 @@ namespace Tests
                     return (T)p.GetValue(o);
             }
             throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            o.GetType().GetField(name, All).SetValue(o, value);
         }
 
         public static object Call(object o, string name, params object[] args)

@@ -1174,6 +1174,11 @@ namespace BraviFen
 
         private void comboBoxProfiles_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Mono: removing the selected profile from the list unselects it first
+            if (comboBoxProfiles.SelectedIndex < 0)
+            {
+                return;
+            }
             if (IsDirty())
             {
                 if (crtProfile.Length > 0)

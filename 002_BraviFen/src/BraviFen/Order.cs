@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BraviFen
@@ -16,8 +18,8 @@ namespace BraviFen
 
         private static string Describe(DataGridViewRow r)
         {
-            string address = r.Cells[1].Value == null ? "" : r.Cells[1].Value.ToString().Replace("\r", "").Replace("\n", ", ");
-            return r.Cells[0].Value + ": " + address;
+            string address = r.Cells[1].Value == null ? "" : r.Cells[1].Value.ToString();
+            return r.Cells[0].Value + ": " + string.Join(", ", address.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()));
         }
 
         public List<DataGridViewRow> Result

@@ -20,7 +20,7 @@ namespace AutoUpdate
             PictureBox picture = new PictureBox() { Image = icon.ToBitmap(), SizeMode = PictureBoxSizeMode.Zoom };
             picture.SetBounds(12, 12, 64, 64);
             Label text = new Label();
-            text.Text = "BraviFen\r\nVersion " + Assembly.GetEntryAssembly().GetName().Version + "\r\n\r\n" + productUrl + "\r\n" + vendorUrl;
+            text.Text = "BraviFen\r\nVersion " + Assembly.GetExecutingAssembly().GetName().Version + "\r\n\r\n" + productUrl + "\r\n" + vendorUrl;
             text.SetBounds(90, 12, 240, 90);
             text.Name = "labelAbout";
             Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK };

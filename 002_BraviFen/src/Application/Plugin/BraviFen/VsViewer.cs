@@ -77,6 +77,7 @@ namespace BraviFen
         {
             // This call is required by the Windows.Forms Designer.
             InitializeComponent();
+            toolStripTextBoxPage.TextBox.MinimumSize = new Size(36, 0); // Mono lays the page box out 0 px wide (designer: 36)
             Program.pdfStream = new FileStream(Program.GetTempPath(), FileMode.OpenOrCreate, FileAccess.ReadWrite);
             this.Cursor = Cursors.Arrow;
             selectTool = new ZoomSelectionTool();
@@ -417,6 +418,7 @@ namespace BraviFen
                     for (int i = 0; i < attPdf.Pages.Count; i++)
                     {
                         pdf.Pages.Add(attPdf.Pages[i]);
+                        p = pdf.Pages.Count - 1;
                         // add page to lists
                         if (rects != null)
                         {
