@@ -244,7 +244,7 @@ namespace BelsaRelService
         // The same guess as BraviFen's MainForm.International: a last address line starting with a letter and not Germany.
         private static bool International(string address)
         {
-            string a = address.TrimEnd();
+            string a = WebUtility.HtmlDecode(address).TrimEnd();
             int i = a.LastIndexOfAny(new[] { '\n', '\r' });
             string last = i < 0 ? "" : a.Substring(i + 1).Trim().ToLowerInvariant();
             return last.Length > 0 && char.IsLetter(last[0]) && !last.StartsWith("de") && !last.StartsWith("d-") && !last.StartsWith("germany");
@@ -318,7 +318,7 @@ namespace BelsaRelService
             l.SetAttribute("pages", file.GetAttribute("pages"));
             foreach (string n in new[] { "Address", "C4", "Premium", "Registered", "Color", "Mode" })
             {
-                Add(l, n, Text(rq, n, ""));
+                Add(l, n, WebUtility.HtmlDecode(Text(rq, n, "")));
             }
             Add(l, "Shipping", shipping);
             Add(l, "DispatchDate", dispatch);

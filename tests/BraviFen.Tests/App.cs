@@ -52,6 +52,9 @@ namespace BraviFen.Tests
                 k.SetValue("auto-connect", "no");
             }
             Program.mainForm = null;
+            // one MainForm a process in the program: what an earlier test's sending left is cleared
+            foreach (string f in new[] { "printed", "printing" })
+                typeof(MainForm).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             Directory.CreateDirectory(root);
         }
 

@@ -82,6 +82,12 @@ namespace BraviFen.Tests
                 Assert.Equal(new[] { 3, 1 }, Docs().Select(d => d.VsPdf.Pages.Count));
                 Assert.Equal(2, Docs()[0].Intervals.Count);
                 Assert.True(Docs()[1].International);
+                // the letter left after a delete is priced
+                SelectRows(1);
+                Ui.OnMessage(DialogResult.OK);
+                Ui.Click(main, "roundButtonDelete");
+                Assert.Equal(new[] { "Max Mustermann|Musterstr. 1|12345 Berlin" }, Letters());
+                Assert.Equal("1.30 €", Get<Label>("labelBrut").Text);
             });
         }
 

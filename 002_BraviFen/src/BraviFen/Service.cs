@@ -403,7 +403,7 @@ namespace BraviFen
             efile.InnerText = b64;
 
             string ans = SendXml(PrepareXml(xd), "Print", MainForm.timeout);
-            if (ans == null)
+            if (string.IsNullOrEmpty(ans)) // SendXml has shown why nothing came back
             {
                 return null;
             }

@@ -235,7 +235,7 @@ namespace BraviFen
 				r =
 					Program.service.Print(
 						mainControl1.GetGroupId(), mainControl1.Delayed, mainControl1.Duplex,
-						mainControl1.Color, vsViewer1.GetPageCount(), name,
+						mainControl1.Color, vsViewer1.Pdf.Pages.Count, name,
 						AdjustAddress(document.Address), vsViewer1.GetContent(mainControl1.Duplex), document.International,
 						document.C4, document.Premium, document.Registered, sId
 					);
@@ -301,7 +301,7 @@ namespace BraviFen
 					mainControl1.C4 = d.C4;
 					mainControl1.Premium = d.Premium;
 					mainControl1.Registered = d.Registered;
-					if(dataGridViewDocuments.Rows.Count > 1)
+					if(dataGridViewDocuments.Rows.Count > 1 || vsViewer1.GetOrigPdf() != d.VsPdf)
 						vsViewer1.SetPdf(d.VsPdf, true);
 					copyPdf = RebuildPdf(true, true, true, view, new int[0], mainControl1.Registered > 0);
 					if(copyPdf != null)
@@ -440,6 +440,10 @@ namespace BraviFen
 				}
 				foreach(string file in files)
 				{
+					if(currentSet.Documents.Exists(d => d.DoNotPrint && d.FilePath == file))
+					{
+						continue; // not sent (over its page limit): stays in Processing
+					}
 					try
 					{
 						File.Delete(file);
@@ -1450,13 +1454,13 @@ namespace BraviFen
 			int k2 = 0;
 			foreach(int key in pages.Keys)
 			{
-				if(key >= p1 && p1 <= pages[key])
+				if(key == p1)
 				{
-					k1 = key;
+					k1 = pages[key];
 				}
-				if(key >= p2 && p2 <= pages[key])
+				if(key == p2)
 				{
-					k2 = key;
+					k2 = pages[key];
 				}
 			}
 			if(k1 > k2)
@@ -2432,6 +2436,7 @@ namespace BraviFen
 					rows.Add(r1);
 					Doc d = (Doc) r1.Tag;
 					to.VsPdf.Pages.AddRange(d.VsPdf.Pages.ToArray());
+					to.Intervals.AddRange(d.Intervals);
 				}
 				foreach(DataGridViewRow r1 in rows)
 				{
@@ -2702,7 +2707,7 @@ namespace BraviFen
 				foreach(string file in files)
 				{
 					Vintasoft.Imaging.Pdf.PdfDocument pdf = new Vintasoft.Imaging.Pdf.PdfDocument(file, true);
-					int np1 = np + pdf.Pages.Count;
+					int np1 = np + pdf.Pages.Count - 1;
 					Doc d = new Doc(mainControl1);
 					d.Intervals.Add(new Interval(np, np1));
 					d.VsPdf = pdf;
@@ -2764,7 +2769,7 @@ namespace BraviFen
 								{
 									dropList.Add(file);
 									Vintasoft.Imaging.Pdf.PdfDocument pdf = new Vintasoft.Imaging.Pdf.PdfDocument(file, true);
-									int np1 = np + pdf.Pages.Count;
+									int np1 = np + pdf.Pages.Count - 1;
 									Doc d = new Doc(mainControl1);
 									d.FilePath = file;
 									d.Intervals.Add(new Interval(np, np1));
