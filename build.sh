@@ -12,10 +12,17 @@ gcc -shared -fPIC -O2 -o bin/libKernel32Events.so stubs/Kernel32/kernel32.c
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 # the tests keep their registry (Mono: ~/.mono/registry) in a home of their own
 export HOME=$(mktemp -d)
-# its own service stand-in for the tests, keeping the letters sent in the temporary home
+# its own service stand-in for the tests, keeping the letters sent in the temporary home;
+# the demo user's balance starts anew from the stand-in's users file
+cp stubs/BelsaRelService/users.xml bin/users.xml
 export BELSAREL_LETTERS="$HOME/letters"
 mono bin/BelsaRelService.exe http://127.0.0.1:8766/BelsaRel/ "$BELSAREL_LETTERS" > "$HOME/service.log" &
 service=$!
 trap 'kill $service' EXIT
 for i in $(seq 100); do grep -q listening "$HOME/service.log" && break; sleep 0.2; done
-xvfb-run -a -s "-screen 0 1400x1000x24" mono "$runner" bin/LEQueue.Tests.dll bin/BraviFen.Tests.dll -noshadow -noappdomain "$@"
+# each program's tests in a process of their own (each has its UI thread answering the dialogs)
+status=0
+for tests in LEQueue BraviFen; do
+    xvfb-run -a -s "-screen 0 1400x1000x24" mono "$runner" bin/$tests.Tests.dll -noshadow -noappdomain "$@" || status=1
+done
+exit $status

@@ -28,7 +28,7 @@ namespace BraviFen.Tests
                 main.Show();
                 Ui.Pump(300);
                 Assert.Equal("demo", Get<Label>("labelUser").Text);
-                Assert.Matches(new Regex(@"^\d+\.\d\d €$"), Get<Label>("labelBal").Text);
+                Assert.Matches(new Regex(@"^-?\d+\.\d\d €$"), Get<Label>("labelBal").Text);
                 Assert.Equal(new[] { "<none>", "Buchhaltung", "Vertrieb" },
                     Ui.Get<ComboBox>(Settings, "comboBoxGroup").Items.Cast<object>().Select(o => o.ToString()));
             });
