@@ -19,14 +19,15 @@ namespace BraviFen
             box.Dock = DockStyle.Fill;
             hint.ForeColor = Color.Gray;
             hint.BackColor = Color.White;
-            hint.SetBounds(3, 3, 200, 16);
+            hint.AutoSize = true;
+            hint.Location = new Point(1, 1);
             hint.Click += (s, e) => box.Focus();
             box.TextChanged += (s, e) =>
             {
                 hint.Visible = box.Text.Length == 0;
                 OnTextChanged(e);
             };
-            Controls.Add(hint);
+            box.Controls.Add(hint);
             Controls.Add(box);
         }
 
