@@ -137,9 +137,11 @@ namespace LEQueue.Tests
                     Get<DataGridView>("dataGridViewFiles").Rows[0].Cells[2].Value);
                 Assert.Equal("2 file(s)", Get<ToolStripStatusLabel>("toolStripStatusLabelFiles").Text);
                 File.WriteAllText(Path.Combine(a, "three.pdf"), "%PDF-1.4");
+                File.WriteAllText(Path.Combine(a, "four.pdf"), "%PDF-1.4");
                 File.Delete(Path.Combine(a, "one.pdf"));
                 Ui.Pump(1500);
-                Assert.Equal(new[] { "+three.pdf", "-two.pdf" }, Rows());
+                Assert.Equal(new[] { "+four.pdf", "+three.pdf", "-two.pdf" }, Rows());
+                Assert.Equal("3 file(s)", Get<ToolStripStatusLabel>("toolStripStatusLabelFiles").Text);
             });
         }
 

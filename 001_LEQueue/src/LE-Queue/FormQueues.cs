@@ -194,6 +194,7 @@ namespace LE_Queue
 				}
 			}
 			this.buttonProcessing.Enabled = Directory.GetFiles(Path.Combine(this.textBoxFolder.Text, "Processing")).Length > 0;
+			this.UpdateFiles();
 			this.UpdateButtons();
 			this.refreshing = false;
 		}
