@@ -1,4 +1,5 @@
 using Microsoft.Win32;
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -170,26 +171,54 @@ namespace BraviFen.Tests
         }
 
         [Fact]
-        public void AddressFilterLeavesOutFirstLine()
+        public void AddressFilterLeavesOutFirstLineOrTypedTexts()
         {
             string pdf = Pdf("one.pdf", new[] { "Sender GmbH, Weg 2, 10115 Berlin", "Max Mustermann", "Musterstr. 1", "12345 Berlin" });
             Ui.Run(() =>
             {
                 Start(pdf);
                 Assert.Equal("Sender GmbH, Weg 2, 10115 Berlin|Max Mustermann|Musterstr. 1|12345 Berlin", Letters()[0]);
-                Ui.OnDialog(f =>
-                {
-                    if (!(f is Filters))
-                        return false;
-                    Filters filters = (Filters)f;
-                    filters.Filter = true;
-                    filters.Line = true;
-                    f.BeginInvoke((MethodInvoker)(() => ((Button)f.AcceptButton).PerformClick()));
-                    return true;
-                });
-                Ui.Call(main, "pictureBoxUser_Click", main, System.EventArgs.Empty);
+                Filter(f => f.Line = true);
                 Assert.Equal(new[] { "Max Mustermann|Musterstr. 1|12345 Berlin" }, Letters());
+                // the letter sends the address that is shown
+                Assert.Equal(Grid.Rows[0].Cells[1].Value, Docs()[0].Address);
+                // one text a line, typed with Return between them
+                Filter(f =>
+                {
+                    f.Line = false;
+                    TextBox texts = f.Controls.OfType<TextBox>().Single();
+                    texts.Text = "Sender GmbH, Weg 2, 10115 Berlin";
+                    texts.Select(texts.TextLength, 0);
+                    // Return as the message loop hands it on: first to the dialog's keys, then to the box
+                    Message down = Message.Create(texts.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
+                    Message enter = Message.Create(texts.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero);
+                    if (!texts.PreProcessMessage(ref down))
+                    {
+                        texts.WindowTarget.OnMessage(ref down);
+                        texts.WindowTarget.OnMessage(ref enter);
+                    }
+                    texts.SelectedText = "Musterstr. 1";
+                });
+                Assert.Equal(new[] { "Max Mustermann|12345 Berlin" }, Letters());
             });
+        }
+
+        void Filter(Action<Filters> set)
+        {
+            Ui.OnDialog(f =>
+            {
+                if (!(f is Filters))
+                    return false;
+                Filters filters = (Filters)f;
+                filters.Filter = true;
+                f.BeginInvoke((MethodInvoker)(() =>
+                {
+                    set(filters);
+                    ((Button)f.AcceptButton).PerformClick();
+                }));
+                return true;
+            });
+            Ui.Call(main, "pictureBoxUser_Click", main, System.EventArgs.Empty);
         }
 
         [Fact]

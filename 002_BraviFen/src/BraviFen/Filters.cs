@@ -28,7 +28,7 @@ namespace BraviFen
             radioTexts.Text = "Remove these texts (one a line):";
             radioTexts.SetBounds(30, 62, 330, 20);
             radioTexts.Checked = true;
-            textBoxTexts.Multiline = true;
+            textBoxTexts.Multiline = textBoxTexts.AcceptsReturn = true;
             textBoxTexts.ScrollBars = ScrollBars.Vertical;
             textBoxTexts.SetBounds(48, 86, 320, 140);
             checkBoxFilter.CheckedChanged += (s, e) => EnableControls();

@@ -1008,7 +1008,7 @@ namespace BraviFen
 				else
 				{
 					Doc d = (Doc) r.Tag;
-					r.Cells[1].Value = NormalizeAddress(mainControl1.AddressFilter(false,
+					r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
 						VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
 				}
 			}
