@@ -93,7 +93,13 @@ namespace BraviFen.Tests
                 Ui.Click(Settings, "checkBoxDuplex");
                 Ui.Click(Settings, "checkBoxColor");
                 Ui.Get<ComboBox>(Settings, "comboBoxGroup").SelectedIndex = 2;
-                Ui.Get<DateTimePicker>(Settings, "dateTimePickerDelayed").Value = date;
+                // the dispatch date picked in the drop-down calendar, where a past day is no choice
+                DateTimePicker picker = Ui.Get<DateTimePicker>(Settings, "dateTimePickerDelayed");
+                Ui.Call(picker, "DropDownButtonClicked");
+                MonthCalendar calendar = Ui.Get<MonthCalendar>(picker, "month_calendar");
+                Ui.Call(calendar, "SelectDate", DateTime.Today.AddDays(-2));
+                Ui.Call(calendar, "SelectDate", date);
+                Ui.Call(picker, "DropDownButtonClicked");
                 Assert.Equal(Costs((2, "4-duplex", "national")) + " / 3 / 2", Labels());
                 Ui.OnMessage(DialogResult.OK);
                 Ui.Click(main, "roundButtonPrint");

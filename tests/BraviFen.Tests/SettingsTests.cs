@@ -130,12 +130,18 @@ namespace BraviFen.Tests
                 Ui.Click(Settings, "buttonCopyProfile");
                 Assert.Equal(name + "(1)", Profiles.Text);
                 Assert.Contains("duplex=\"yes\"", File.ReadAllText(Path.Combine(profiles, name + "(1).prf")));
+                // changes not saved: Rename and New neither ask nor write them into the profile left
+                Ui.Get<RedCheckBox>(Settings, "checkBoxDuplex").Checked = false;
                 AnswerName(name + "-renamed");
                 Ui.Click(Settings, "buttonRenProfile");
                 Assert.Equal(name + "-renamed", Profiles.Text);
                 Assert.False(File.Exists(Path.Combine(profiles, name + "(1).prf")));
+                AnswerName(name + "-new");
+                Ui.Click(Settings, "buttonNewProfile");
+                Assert.Empty(Ui.Messages());
+                Assert.Contains("duplex=\"yes\"", File.ReadAllText(Path.Combine(profiles, name + "-renamed.prf")));
                 Ui.Click(Settings, "buttonDeleteProfile");
-                Assert.False(File.Exists(Path.Combine(profiles, name + "-renamed.prf")));
+                Assert.False(File.Exists(Path.Combine(profiles, name + "-new.prf")));
                 Assert.Equal("<none>", Profiles.Text);
                 // a name that exists already is refused
                 AnswerName(name);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -27,6 +28,12 @@ namespace BraviFen
 
             this.dateTimePickerDelayed.MinDate = DateTime.Now;
             this.dateTimePickerDelayed.Value = DateTime.Now;
+            // Mono: the drop-down calendar does not get MinDate and offers past days, which end the program
+            FieldInfo calendar = typeof(DateTimePicker).GetField("month_calendar", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (calendar != null)
+            {
+                ((MonthCalendar)calendar.GetValue(this.dateTimePickerDelayed)).MinDate = DateTime.Today;
+            }
 
             this.closeTimer.Interval = 500;
             this.closeTimer.Tick += new EventHandler(this.CloseTimer_Tick);
@@ -1179,7 +1186,7 @@ namespace BraviFen
             {
                 return;
             }
-            if (IsDirty())
+            if (!maskEvents && IsDirty())
             {
                 if (crtProfile.Length > 0)
                 {
