@@ -62,21 +62,37 @@ namespace BraviFen.Tests
         [Fact]
         public void LoggingInAgainFromMainWindowShowsUser()
         {
+            string pdf = Pdf("one.pdf", new[] { "Max Mustermann", "Musterstr. 1", "12345 Berlin" });
             Ui.Run(() =>
             {
-                Start();
+                Start(pdf);
                 Get<Label>("labelUser").Text = "";
-                Ui.OnDialog(f =>
+                // a wrong password, then Cancel: the session goes on with its own login
+                OnLogin(f =>
                 {
-                    if (!(f is Login))
-                        return false;
-                    f.BeginInvoke((MethodInvoker)(() => LogIn((Login)f, "demo", "demo")));
-                    return true;
+                    LogIn(f, "demo", "wrong");
+                    Ui.Click(Ui.Get<LoginControl>(f, "loginControl"), "roundButtonCancel");
                 });
-                Ui.Call(main, "pictureBox4_Click", main, System.EventArgs.Empty);
+                Assert.Equal(new[] { "Benutzername oder Passwort falsch / wrong user name or password" }, Ui.Messages());
+                Ui.Click(Settings, "checkBoxColor");
+                Assert.Empty(Ui.Messages());
+                Assert.Matches(new Regex(@"^\d+\.\d\d € / "), (string)Grid.Rows[0].Cells[7].Tag);
+                OnLogin(f => LogIn(f, "demo", "demo"));
                 Assert.Equal("demo", Get<Label>("labelUser").Text);
                 Assert.Same(main, Program.mainForm);
             });
+        }
+
+        void OnLogin(System.Action<Login> answer)
+        {
+            Ui.OnDialog(f =>
+            {
+                if (!(f is Login))
+                    return false;
+                f.BeginInvoke((MethodInvoker)(() => answer((Login)f)));
+                return true;
+            });
+            Ui.Call(main, "pictureBox4_Click", main, System.EventArgs.Empty);
         }
     }
 }

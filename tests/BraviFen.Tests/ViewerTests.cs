@@ -67,6 +67,9 @@ namespace BraviFen.Tests
                 Assert.Equal(100, Images.Zoom);
                 Ui.Click(Viewer, "toolStripButtonFitWidth");
                 Assert.Equal(ImageSizeMode.FitToWidth, Images.SizeMode);
+                Ui.Get<ToolStripComboBox>(Viewer, "toolStripComboBoxZoom").SelectedItem = "50%";
+                Assert.Equal(ImageSizeMode.Zoom, Images.SizeMode);
+                Assert.Equal(50, Images.Zoom);
                 Ui.Click(Viewer, "toolStripButtonBestFit");
                 Assert.Equal(ImageSizeMode.BestFit, Images.SizeMode);
                 Ui.Click(Viewer, "toolStripButtonSelection");

@@ -36,10 +36,25 @@ namespace BraviFen
 
         private bool Connect()
         {
+            string url = Program.service.Url, user = Program.service.User, pw = Program.service.Pw;
             Program.service.Url = loginControl.Url;
             Program.service.User = loginControl.User;
             Program.service.Pw = loginControl.Pw;
-            return Program.service.Auth(this);
+            bool ok = false;
+            try
+            {
+                return ok = Program.service.Auth(this);
+            }
+            finally
+            {
+                // gescheitert: die laufende Sitzung behält ihre Anmeldung
+                if (!ok)
+                {
+                    Program.service.Url = url;
+                    Program.service.User = user;
+                    Program.service.Pw = pw;
+                }
+            }
         }
 
         private void Ok()

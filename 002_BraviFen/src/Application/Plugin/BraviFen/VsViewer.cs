@@ -728,6 +728,13 @@ namespace BraviFen
             HandleZoom(0);
         }
 
+        private void toolStripComboBoxZoom_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            imageViewer1.SizeMode = ImageSizeMode.Zoom;
+            imageViewer1.Zoom = zooms[toolStripComboBoxZoom.SelectedIndex];
+            HandleZoom(0);
+        }
+
         private void HandleZoom(int zoom)
         {
             toolStripButtonBestFit.Checked = zoom == 1;
@@ -1741,6 +1748,7 @@ namespace BraviFen
             // 
             resources.ApplyResources(this.toolStripComboBoxZoom, "toolStripComboBoxZoom");
             this.toolStripComboBoxZoom.Name = "toolStripComboBoxZoom";
+            this.toolStripComboBoxZoom.SelectedIndexChanged += new System.EventHandler(this.toolStripComboBoxZoom_SelectedIndexChanged);
             // 
             // toolStripButtonBestFit
             // 
