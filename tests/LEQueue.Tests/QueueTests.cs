@@ -29,15 +29,19 @@ namespace LEQueue.Tests
 
         public QueueTests()
         {
-            // Mono keeps deleted keys open, so the values are cleared instead
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Key))
-            using (RegistryKey q = k.CreateSubKey("queues"))
+            // Mono keeps deleted keys open, so the values are cleared instead; the registry is used on the UI
+            // thread only, where an earlier window's timer still reads it (Mono shares one handle a key)
+            Ui.Run(() =>
             {
-                foreach (string v in k.GetValueNames())
-                    k.DeleteValue(v);
-                foreach (string v in q.GetValueNames())
-                    q.DeleteValue(v);
-            }
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Key))
+                using (RegistryKey q = k.CreateSubKey("queues"))
+                {
+                    foreach (string v in k.GetValueNames())
+                        k.DeleteValue(v);
+                    foreach (string v in q.GetValueNames())
+                        q.DeleteValue(v);
+                }
+            });
             Directory.CreateDirectory(root);
         }
 
@@ -63,12 +67,15 @@ namespace LEQueue.Tests
             Directory.CreateDirectory(folder);
             foreach (string f in files)
                 File.WriteAllText(Path.Combine(folder, f), "%PDF-1.4");
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Key))
+            Ui.Run(() =>
             {
-                k.CreateSubKey("queues").SetValue(name, folder);
-                if (k.GetValue("queue-selected") == null)
-                    k.SetValue("queue-selected", name);
-            }
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Key))
+                {
+                    k.CreateSubKey("queues").SetValue(name, folder);
+                    if (k.GetValue("queue-selected") == null)
+                        k.SetValue("queue-selected", name);
+                }
+            });
             return folder;
         }
 
