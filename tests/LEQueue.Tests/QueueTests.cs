@@ -375,18 +375,25 @@ namespace LEQueue.Tests
         [Fact]
         public void ProcessHandsCheckedFilesToBraviFen()
         {
-            string a = Queue("A", "1.pdf", "2.pdf");
+            string a = Queue("A", "1.pdf", "2.pdf", "3.pdf");
+            // a 3.pdf left in Processing is open in another program: 3.pdf cannot be copied there and stays
+            Directory.CreateDirectory(Path.Combine(a, "Processing"));
             List<int> before = BraviFens();
-            Ui.Run(() =>
+            using (new FileStream(Path.Combine(a, "Processing", "3.pdf"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
             {
-                Start();
-                Select("2.pdf");
-                Ui.Click(window, "buttonCheckSel");
-                Ui.Click(window, "processFilesToolStripMenuItem");
-                Assert.Equal(new[] { "-1.pdf" }, Rows());
-            });
-            Assert.Equal(new[] { "1.pdf" }, Directory.GetFiles(a).Select(Path.GetFileName));
-            Assert.Equal(new[] { "2.pdf" }, Directory.GetFiles(Path.Combine(a, "Processing")).Select(Path.GetFileName));
+                Ui.Run(() =>
+                {
+                    Start();
+                    Select("2.pdf");
+                    Ui.Click(window, "buttonCheckSel");
+                    Select("3.pdf");
+                    Ui.Click(window, "buttonCheckSel");
+                    Ui.Click(window, "processFilesToolStripMenuItem");
+                    Assert.Equal(new[] { "-1.pdf", "+3.pdf" }, Rows());
+                });
+            }
+            Assert.Equal(new[] { "1.pdf", "3.pdf" }, Directory.GetFiles(a).Select(Path.GetFileName).OrderBy(f => f));
+            Assert.Equal(new[] { "2.pdf", "3.pdf" }, Directory.GetFiles(Path.Combine(a, "Processing")).Select(Path.GetFileName).OrderBy(f => f));
             List<int> started = BraviFens().Except(before).ToList();
             Assert.Single(started);
             Process.GetProcessById(started[0]).Kill();

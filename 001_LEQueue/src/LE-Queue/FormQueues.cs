@@ -80,7 +80,7 @@ namespace LE_Queue
 				try
 				{
 					this.current = k.GetValue("queue-selected", "").ToString();
-					RegistryKey k2 = k.CreateSubKey("queues");
+					using RegistryKey k2 = k.CreateSubKey("queues");
 					foreach (string q in k2.GetValueNames())
 					{
 						this.queues[q] = k2.GetValue(q, "").ToString();
@@ -453,7 +453,7 @@ namespace LE_Queue
 					{
 						try
 						{
-							RegistryKey k1 = k.CreateSubKey("queues");
+							using RegistryKey k1 = k.CreateSubKey("queues");
 							k1.SetValue(q1, f1);
 						}
 						catch { }
@@ -561,7 +561,7 @@ namespace LE_Queue
 					{
 						try
 						{
-							RegistryKey k1 = k.CreateSubKey("queues");
+							using RegistryKey k1 = k.CreateSubKey("queues");
 							k1.DeleteValue(this.current);
 							k1.SetValue(q1, f1);
 						}
@@ -611,7 +611,7 @@ namespace LE_Queue
 					{
 						try
 						{
-							RegistryKey k1 = k.CreateSubKey("queues");
+							using RegistryKey k1 = k.CreateSubKey("queues");
 							k1.DeleteValue(this.current);
 						}
 						catch { }
@@ -626,7 +626,7 @@ namespace LE_Queue
 							try
 							{
 								k.SetValue("queue-selected", this.current);
-								RegistryKey k1 = k.CreateSubKey("queues");
+								using RegistryKey k1 = k.CreateSubKey("queues");
 								k1.SetValue(this.current, this.queues[this.current]);
 							}
 							catch { }
@@ -692,14 +692,15 @@ namespace LE_Queue
 					{
 						if ((bool)r.Cells[0].Value)
 						{
-							pl.Add(r);
 							string n = Path.Combine(q, r.Cells[1].Value.ToString());
 							string o = Path.Combine(p, Path.GetFileName(n));
-							s.Add(n);
-							d.Add(o);
 							try
 							{
 								File.Copy(n, o, true);
+								// only what was copied leaves the queue
+								pl.Add(r);
+								s.Add(n);
+								d.Add(o);
 							}
 							catch { }
 						}
