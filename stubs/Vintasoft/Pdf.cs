@@ -59,10 +59,6 @@ namespace Vintasoft.Imaging.Pdf
         {
             byte[] data = Bytes();
             stream.Write(data, 0, data.Length);
-            if (stream.CanSeek)
-            {
-                stream.SetLength(stream.Position);
-            }
             stream.Flush();
         }
 

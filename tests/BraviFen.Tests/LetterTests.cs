@@ -44,9 +44,9 @@ namespace BraviFen.Tests
         }
 
         // the "Seite" line of each page of a letter
-        static List<string> PageLines(Doc d)
+        static List<string> PageLines(Vintasoft.Imaging.Pdf.PdfDocument pdf)
         {
-            return Enumerable.Range(0, d.VsPdf.Pages.Count).Select(p => VsViewer.GetText(new RectangleF(20, 118, 80, 8), d.VsPdf, p)).ToList();
+            return Enumerable.Range(0, pdf.Pages.Count).Select(p => VsViewer.GetText(new RectangleF(20, 118, 80, 8), pdf, p)).ToList();
         }
 
         // a click on one of the split methods (they check themselves on the mouse click)
@@ -147,12 +147,17 @@ namespace BraviFen.Tests
                     "3: Carla Chic, Rue Neuve 3, 75001 Paris, France" }, order);
                 Assert.Equal(new[] { "3 letters have been merged into one." }, Ui.Messages());
                 Assert.Equal(new[] { Carla + " (6)" }, Shown());
+                // duplex: each letter of the merged one begins on the front of a sheet
+                Ui.Click(Settings, "checkBoxDuplex");
+                SelectRows(0);
+                Assert.Equal(new[] { "Seite 1 von 3", "Seite 2 von 3", "Seite 3 von 3", "", "Seite 1 von 2", "Seite 2 von 2", "Seite 1 von 1" },
+                    PageLines(Viewer.Pdf));
                 List<string> parts = Answer<SortGroup>(1, 1);
                 Ui.Click(main, "roundButtonOrder");
                 Assert.Equal(new[] { "Pages 4 - 6", "Pages 1 - 2", "Pages 3 - 3" }, parts);
                 Assert.Equal(new[] { Anna + " (6)" }, Shown());
                 Assert.Equal(new[] { "Seite 1 von 2", "Seite 2 von 2", "Seite 1 von 3", "Seite 2 von 3", "Seite 3 von 3", "Seite 1 von 1" },
-                    PageLines(Docs()[0]));
+                    PageLines(Docs()[0].VsPdf));
                 Ui.OnMessage(DialogResult.OK);
                 Ui.Click(main, "roundButtonDelete");
                 Assert.Equal(new[] { "Delete the selected letters?" }, Ui.Messages());
@@ -226,7 +231,7 @@ namespace BraviFen.Tests
                 Ui.Click(main, "roundButtonOrder");
                 Assert.Equal(new[] { "Pages 1 - 1", "Pages 2 - 3" }, parts);
                 Assert.Equal(new[] { Bert + " (3)" }, Shown());
-                Assert.Equal(new[] { "Seite 1 von 2", "Seite 2 von 2", "Seite 1 von 1" }, PageLines(Docs()[0]));
+                Assert.Equal(new[] { "Seite 1 von 2", "Seite 2 von 2", "Seite 1 von 1" }, PageLines(Docs()[0].VsPdf));
                 Ui.OnMessage(DialogResult.OK);
                 Ui.Click(main, "roundButtonReset");
                 Assert.Equal(new[] { "Load the documents again? The letters made from them are discarded." }, Ui.Messages());

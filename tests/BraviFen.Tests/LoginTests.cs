@@ -19,6 +19,13 @@ namespace BraviFen.Tests
                 Program.SetFiles(new[] { pdf });
                 Login login = new Login(null);
                 login.Show();
+                // the service cannot be reached: only why is shown, and the login stays
+                string url = Url().Value;
+                Url().Value = "http://127.0.0.1:9/BelsaRel/";
+                LogIn(login, "demo", "demo");
+                Url().Value = url;
+                Assert.Single(Ui.Messages());
+                Assert.Equal(Cursors.Default, login.Cursor);
                 LogIn(login, "demo", "wrong");
                 Assert.Equal(new[] { "Benutzername oder Passwort falsch / wrong user name or password" }, Ui.Messages());
                 Assert.Null(Program.mainForm);

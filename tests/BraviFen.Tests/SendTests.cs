@@ -6,7 +6,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Tests;
@@ -146,6 +148,23 @@ namespace BraviFen.Tests
                 Assert.Equal(new[] { string.Join("|", Anna) }, Letters());
                 Assert.Equal(3, Docs().Single().VsPdf.Pages.Count);
                 main.Close();
+                // one letter each, merged, then loaded again: the files are read anew, not deleted
+                OnDD(false);
+                Start("/queue");
+                Ui.Click(main, "roundButtonSelect");
+                Ui.OnDialog(f =>
+                {
+                    if (!(f is Order))
+                        return false;
+                    f.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                Ui.OnMessage(DialogResult.OK);
+                Ui.Click(main, "roundButtonMerge");
+                Ui.OnMessage(DialogResult.OK);
+                Ui.Click(main, "roundButtonReset");
+                Assert.Equal(new[] { string.Join("|", Anna), string.Join("|", Jean) }, Letters());
+                main.Close();
             });
             Assert.Equal(files, Directory.GetFiles(processing).OrderBy(f => f));
         }
@@ -175,6 +194,19 @@ namespace BraviFen.Tests
                 Assert.NotEmpty(Ui.Messages());
                 Assert.Equal(2, Letters().Count);
                 Assert.Empty(Sent());
+                // the service takes the requests but answers too late: none is sent again
+                TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+                silent.Start();
+                List<TcpClient> taken = new List<TcpClient>();
+                new Thread(() => { try { while (true) taken.Add(silent.AcceptTcpClient()); } catch (SocketException) { } }) { IsBackground = true }.Start();
+                Program.service.Url = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/BelsaRel/";
+                MainForm.timeout = 1000;
+                SelectRows(0);
+                Ui.Click(main, "roundButtonPrint");
+                MainForm.timeout = 60000;
+                silent.Stop();
+                Assert.Equal(2, taken.Count); // the batch id and the first letter
+                Assert.NotEmpty(Ui.Messages());
                 Program.service.Url = url;
                 SelectRows(0);
                 Ui.OnMessage(DialogResult.OK);

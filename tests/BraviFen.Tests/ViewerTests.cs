@@ -112,10 +112,18 @@ namespace BraviFen.Tests
             string stationery = Pdf("stationery.pdf", new[] { "@150,10:Head 1" }, new[] { "@150,10:Head 2" });
             string terms = Pdf("terms.pdf", new[] { "@22,30:Terms" });
             string attachment = Pdf("attachment.pdf", new[] { "@22,30:Attachment" });
+            string broken = System.IO.Path.Combine(root, "broken.pdf");
+            System.IO.File.WriteAllText(broken, "no PDF");
             Ui.Run(() =>
             {
                 Start(pdf);
                 MainControl c = Settings;
+                // a file that is no PDF is refused with a message, as stationery and as attachment
+                Ui.Call(c, "textBoxSt_DragDrop", c, Drop(broken));
+                Ui.Call(c, "dataGridViewAtts_DragDrop", c, Drop(broken));
+                Assert.Equal(2, Ui.Messages().Count(m => m.StartsWith(broken + " - ")));
+                Assert.Equal(Cursors.Default, main.Cursor);
+                Assert.Empty(c.GetAtts());
                 Ui.Call(c, "textBoxSt_DragDrop", c, Drop(stationery));
                 Ui.Get<RedCheckBox>(c, "checkBoxSta").Checked = true;
                 Ui.Call(c, "textBoxAgb_DragDrop", c, Drop(terms));

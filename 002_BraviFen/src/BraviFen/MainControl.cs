@@ -339,7 +339,7 @@ namespace BraviFen
             }
 
             s = s.Replace('\t', ' ');
-            for (; s.IndexOf("  ") > 0; s = s.Replace("  ", " "))
+            for (; s.IndexOf("  ") >= 0; s = s.Replace("  ", " "))
             {
             }
 
@@ -1265,7 +1265,17 @@ namespace BraviFen
         internal bool CheckA4(string filePath)
         {
             this.ParentForm.Cursor = Cursors.WaitCursor;
-            PdfDocument doc = new PdfDocument(filePath, true);
+            PdfDocument doc;
+            try
+            {
+                doc = new PdfDocument(filePath, true);
+            }
+            catch (Exception exc)
+            {
+                Program.MessageBox(filePath + " - " + exc.Message, Program.messageBoxIcon.error);
+                this.ParentForm.Cursor = Cursors.Default;
+                return false;
+            }
             if (!VsViewer.CheckA4(doc))
             {
                 Program.MessageBox(filePath + " - " + Properties.Resources.size, Program.messageBoxIcon.error);
@@ -1281,7 +1291,17 @@ namespace BraviFen
         bool AddAtt(string filePath)
         {
             this.ParentForm.Cursor = Cursors.WaitCursor;
-            PdfDocument doc = new PdfDocument(filePath, true);
+            PdfDocument doc;
+            try
+            {
+                doc = new PdfDocument(filePath, true);
+            }
+            catch (Exception exc)
+            {
+                Program.MessageBox(filePath + " - " + exc.Message, Program.messageBoxIcon.error);
+                this.ParentForm.Cursor = Cursors.Default;
+                return false;
+            }
             if (!VsViewer.CheckA4(doc))
             {
                 Program.MessageBox(filePath + " - " + Properties.Resources.size, Program.messageBoxIcon.error);

@@ -205,6 +205,11 @@ namespace BraviFen
             XmlDocument xd = CreateXml();
             AddAuth(xd);
             string ans = SendXml(PrepareXml(xd), "Authorizing", MainForm.timeout);
+            if (string.IsNullOrEmpty(ans)) // SendXml has shown why nothing came back
+            {
+                main.Cursor = Cursors.Default;
+                return false;
+            }
 
             XmlDocument xa = new XmlDocument();
             xa.LoadXml(ans);
@@ -335,7 +340,7 @@ namespace BraviFen
 
             XmlElement edatetime = xd.CreateElement("DateTime");
             rq.AppendChild(edatetime);
-            edatetime.InnerText = DateTime.Now.ToString("yyyyMMdd hh:mm:ss");
+            edatetime.InnerText = DateTime.Now.ToString("yyyyMMdd HH:mm:ss");
 
             XmlElement ea = xd.CreateElement("Address");
             rq.AppendChild(ea);
@@ -770,6 +775,7 @@ namespace BraviFen
             {
                 Log(function + ": Start transaction " + DateTime.Now.ToString("G"), 0);
                 int count = 0;
+                bool sent = false;
                 while (true)
                 {
                     try
@@ -814,13 +820,14 @@ namespace BraviFen
                             stream.Write(bytes, 0, bytes.Length);
                             Log("Sending OK " + DateTime.Now.ToString("G"), 1);
                         }
+                        sent = true;
 
                         Log("Start receiving " + DateTime.Now.ToString("G"), 1);
-                        Stream responseStream = request.GetResponse().GetResponseStream();
-                        TextReader reader = new StreamReader(responseStream);
-                        s = reader.ReadToEnd();
-                        reader.Dispose();
-                        responseStream.Dispose();
+                        using (WebResponse response = request.GetResponse())
+                        using (TextReader reader = new StreamReader(response.GetResponseStream()))
+                        {
+                            s = reader.ReadToEnd();
+                        }
 
                         if (xf.Length > 0)
                         {
@@ -834,7 +841,8 @@ namespace BraviFen
                     }
                     catch (Exception e)
                     {
-                        if (count == 10)
+                        // gesendet: der Dienst hat die Anfrage womöglich ausgeführt, sie wird nicht wiederholt
+                        if (count == 10 || sent)
                         {
                             throw (e);
                         }

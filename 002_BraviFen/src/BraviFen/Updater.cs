@@ -28,6 +28,7 @@ namespace AutoUpdate
             f.AcceptButton = f.CancelButton = ok;
             f.Controls.AddRange(new Control[] { picture, text, ok });
             f.FormClosed += (s, e) => f.Dispose();
+            f.Disposed += (s, e) => picture.Image.Dispose();
             if (modal)
             {
                 f.ShowDialog();

@@ -897,17 +897,17 @@ namespace BraviFen
 						decimal d = ToDecimal(parts[2]);
 						m_Balance -= d;
 					}
-					if(m_Balance >= 0)
-					{
-						num_not_printed_def++;
-					}
-					else
-					{
-						num_not_printed_nak++;
-					}
 					XmlElement rslt = Print(doc, r.Cells[0].Value.ToString(), id);
 					if(rslt != null)
 					{
+						if(m_Balance >= 0)
+						{
+							num_not_printed_def++;
+						}
+						else
+						{
+							num_not_printed_nak++;
+						}
 						string msg = "";
 						foreach(XmlElement el in rslt.ChildNodes)
 						{
@@ -929,6 +929,8 @@ namespace BraviFen
 					{
 						if(iii == 0)
 						{
+							mainControl1.Enabled = true;
+							roundButtonPrint.Enabled = true;
 							Cursor = Cursors.Default;
 							dataGridViewDocuments.MultiSelect = true;
 							vsViewer1.Size = sz;
@@ -985,11 +987,13 @@ namespace BraviFen
 		}
 		private void labelTitle_Paint(object sender, PaintEventArgs e)
 		{
-			System.Drawing.StringFormat drawFormat = new System.Drawing.StringFormat();
-			drawFormat.Alignment = System.Drawing.StringAlignment.Center;
-			drawFormat.LineAlignment = System.Drawing.StringAlignment.Center;
-			drawFormat.Trimming = System.Drawing.StringTrimming.None;
-			e.Graphics.DrawString("BelsaRel", labelTitle.Font, SystemBrushes.WindowText, labelTitle.ClientRectangle, drawFormat);
+			using(System.Drawing.StringFormat drawFormat = new System.Drawing.StringFormat())
+			{
+				drawFormat.Alignment = System.Drawing.StringAlignment.Center;
+				drawFormat.LineAlignment = System.Drawing.StringAlignment.Center;
+				drawFormat.Trimming = System.Drawing.StringTrimming.None;
+				e.Graphics.DrawString("BelsaRel", labelTitle.Font, SystemBrushes.WindowText, labelTitle.ClientRectangle, drawFormat);
+			}
 		}
 		internal void SetViewerColor(bool color)
 		{
@@ -2344,7 +2348,7 @@ namespace BraviFen
 						d.Dispose();
 						try
 						{
-							if(cmdQueue && fp.Length > 0 && File.Exists(fp))
+							if(cmdQueue && !all && fp.Length > 0 && File.Exists(fp))
 							{
 								File.Delete(fp);
 							}
@@ -2356,7 +2360,7 @@ namespace BraviFen
 					}
 					try
 					{
-						if(cmdQueue && currentSet.OrigPath.Length > 0 && File.Exists(currentSet.OrigPath))
+						if(cmdQueue && !all && currentSet.OrigPath.Length > 0 && File.Exists(currentSet.OrigPath))
 						{
 							File.Delete(currentSet.OrigPath);
 						}
@@ -2847,7 +2851,7 @@ namespace BraviFen
 							else
 							{
 								currentSet.OrigPath = files1[0];
-								tempPath = Path.GetTempPath() + Path.GetFileName(files1[0]);
+								tempPath = Path.GetTempFileName();
 								if(File.Exists(tempPath))
 								{
 									try
@@ -2937,7 +2941,7 @@ namespace BraviFen
 						mainControl1.International = check;
 					}
 					CheckPages(r);
-					r.Cells[6].ReadOnly = mainControl1.International;
+					r.Cells[6].ReadOnly = d.International;
 					if(d.International && d.Registered > 0)
 					{
 						DataGridViewComboBoxCell c = (DataGridViewComboBoxCell) r.Cells[6];

@@ -255,7 +255,7 @@ namespace BraviFen
                     catch (Exception exc)
                     {
                         Program.MessageBox(exc.Message, Program.messageBoxIcon.error, false, false);
-                        if (statPdf != null)
+                        if (agbPdf != null)
                         {
                             try
                             {
@@ -289,9 +289,9 @@ namespace BraviFen
                         {
                             foreach (int forcedFrontPage in forceFrontPages)
                             {
-                                if (forcedFrontPage == p)
+                                if (forcedFrontPage == i)
                                 {
-                                    pdf.Pages.Insert(p, ImageSize.FromPaperKind(PaperSizeKind.A4));
+                                    pdf.Pages.Insert(p++, ImageSize.FromPaperKind(PaperSizeKind.A4));
                                 }
                             }
                         }
@@ -455,6 +455,7 @@ namespace BraviFen
                         SetRotations(pdf);
                         Program.pdfStream.Seek(0, SeekOrigin.Begin);
                         pdf.Save(Program.pdfStream);
+                        Program.pdfStream.SetLength(Program.pdfStream.Position);
                         Program.pdfStream.Seek(0, SeekOrigin.Begin);
                         if (!MainForm.Printing)
                         {
@@ -819,7 +820,7 @@ namespace BraviFen
             if (e.KeyChar == '\n' || e.KeyChar == '\r')
             {
                 int n = AdjustPage();
-                if (n >= 0)
+                if (n > 0)
                     GotoPage(n);
             }
         }
@@ -834,7 +835,7 @@ namespace BraviFen
         private void toolStripTextBoxPage_Leave(object sender, EventArgs e)
         {
             int n = AdjustPage();
-            if (n >= 0)
+            if (n > 0)
                 GotoPage(n);
         }
 
@@ -1295,11 +1296,13 @@ namespace BraviFen
                 thumbnailImages.Add(e.ThumbnailImage);
             }
             e.ThumbnailImage.Draw(e.Graphics, new Rectangle(0, 0, e.ThumbnailImage.Width, e.ThumbnailImage.Height));
-            StringFormat sf = new StringFormat();
-            sf.Alignment = StringAlignment.Center;
-            sf.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(thumbnailViewer1.ThumbnailAutoToolTipPrefix + " " + (e.ThumbnailIndex + 1).ToString(), this.Font,
-                Brushes.Black, new RectangleF(0, e.ThumbnailImage.Height, e.ThumbnailImage.Width, e.ThumbnailRect.Height - e.ThumbnailImage.Height), sf);
+            using (StringFormat sf = new StringFormat())
+            {
+                sf.Alignment = StringAlignment.Center;
+                sf.LineAlignment = StringAlignment.Center;
+                e.Graphics.DrawString(thumbnailViewer1.ThumbnailAutoToolTipPrefix + " " + (e.ThumbnailIndex + 1).ToString(), this.Font,
+                    Brushes.Black, new RectangleF(0, e.ThumbnailImage.Height, e.ThumbnailImage.Width, e.ThumbnailRect.Height - e.ThumbnailImage.Height), sf);
+            }
             e.Handled = true;
         }
 
