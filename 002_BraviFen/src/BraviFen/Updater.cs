@@ -17,7 +17,8 @@ namespace AutoUpdate
             f.FormBorderStyle = FormBorderStyle.FixedDialog;
             f.MinimizeBox = f.MaximizeBox = f.ShowInTaskbar = false;
             f.StartPosition = FormStartPosition.CenterScreen;
-            PictureBox picture = new PictureBox() { Image = icon.ToBitmap(), SizeMode = PictureBoxSizeMode.Zoom };
+            Bitmap image = icon.ToBitmap();
+            PictureBox picture = new PictureBox() { Image = image, SizeMode = PictureBoxSizeMode.Zoom };
             picture.SetBounds(12, 12, 64, 64);
             Label text = new Label();
             text.Text = "BraviFen\r\nVersion " + Assembly.GetExecutingAssembly().GetName().Version + "\r\n\r\n" + productUrl + "\r\n" + vendorUrl;
@@ -28,7 +29,7 @@ namespace AutoUpdate
             f.AcceptButton = f.CancelButton = ok;
             f.Controls.AddRange(new Control[] { picture, text, ok });
             f.FormClosed += (s, e) => f.Dispose();
-            f.Disposed += (s, e) => picture.Image.Dispose();
+            f.Disposed += (s, e) => image.Dispose();
             if (modal)
             {
                 f.ShowDialog();

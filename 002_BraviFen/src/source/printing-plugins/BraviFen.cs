@@ -2713,6 +2713,7 @@ namespace BraviFen
 					Vintasoft.Imaging.Pdf.PdfDocument pdf = new Vintasoft.Imaging.Pdf.PdfDocument(file, true);
 					int np1 = np + pdf.Pages.Count - 1;
 					Doc d = new Doc(mainControl1);
+					d.FilePath = file;
 					d.Intervals.Add(new Interval(np, np1));
 					d.VsPdf = pdf;
 					d.Registered = mainControl1.Registered;
