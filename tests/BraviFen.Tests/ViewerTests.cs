@@ -73,7 +73,7 @@ namespace BraviFen.Tests
                 Ui.Click(Viewer, "toolStripButtonBestFit");
                 Assert.Equal(ImageSizeMode.BestFit, Images.SizeMode);
                 Ui.Click(Viewer, "toolStripButtonSelection");
-                Assert.Same(Ui.Get<object>(Viewer, "compoziteSelectGrayTool"), Images.VisualTool);
+                Assert.Same(Ui.Get<object>(Viewer, "compositeSelectGrayTool"), Images.VisualTool);
                 // the margin, the datamatrix with its frame and the address window on the first page
                 PdfPage first = PdfDocumentController.GetPageAssociatedWithImage(Images.Images[0]);
                 Assert.Equal(4, first.Annotations.Cast<object>().Count());

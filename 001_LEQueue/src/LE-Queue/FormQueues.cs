@@ -712,11 +712,11 @@ namespace LE_Queue
 						files += "|" + f;
 					// ReSharper disable once LocalizableElement
 					files = files.Trim('|');
-					using (Process mail = new Process())
+					using (Process braviFen = new Process())
 					{
-                        mail.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "BraviFen.exe");
-                        mail.StartInfo.Arguments = "/queue";
-                        mail.Start();
+                        braviFen.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "BraviFen.exe");
+                        braviFen.StartInfo.Arguments = "/queue";
+                        braviFen.Start();
 					}
 					foreach (string r in s)
 					{

@@ -17,7 +17,7 @@ namespace BraviFen
 	{
 		const int breite = 480;
 		Set currentSet = new Set();
-		int initialSlpitterDistance = 0;
+		int initialSplitterDistance = 0;
 		string pdfPath = "";
 		internal static int timeout = 60000;
 		int viewerWidth = breite;
@@ -76,7 +76,7 @@ namespace BraviFen
 			c.Items.Add(Properties.Resources.cb1);
 			c.Items.Add(Properties.Resources.cb2);
 			c.Items.Add(Properties.Resources.cb3);
-			initialSlpitterDistance = 160;
+			initialSplitterDistance = 160;
 			using(Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\GalviVel\\BelsaRel"))
 			{
 				string vw = k.GetValue("viewer-width", "480").ToString();
@@ -85,10 +85,10 @@ namespace BraviFen
 				{
 					viewerWidth = 480;
 				}
-				initialSlpitterDistance = Int32.Parse(k.GetValue("split-height", "160").ToString());
-				if(initialSlpitterDistance < 160)
+				initialSplitterDistance = Int32.Parse(k.GetValue("split-height", "160").ToString());
+				if(initialSplitterDistance < 160)
 				{
-					initialSlpitterDistance = 160;
+					initialSplitterDistance = 160;
 				}
 				string loc = k.GetValue("position", "").ToString();
 				bool maximized = k.GetValue("maximized", "no").ToString() == "yes";
@@ -174,7 +174,7 @@ namespace BraviFen
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
-			splitContainer1.SplitterDistance = initialSlpitterDistance;
+			splitContainer1.SplitterDistance = initialSplitterDistance;
 			try
 			{
 				splitContainer1.Panel2MinSize = 240;
@@ -283,7 +283,7 @@ namespace BraviFen
 				int lPages = 0;
 				int lSheets = 0;
 				int selected = -1;
-				bool vorne = true;
+				bool ok = true;
 				if(dataGridViewDocuments.SelectedRows.Count == 1)
 				{
 					selected = dataGridViewDocuments.SelectedRows[0].Index;
@@ -330,7 +330,7 @@ namespace BraviFen
 				PriceData price = null;
 				if(lPriceData.Count == 1)
 				{
-					vorne = mainControl1.Price(lPriceData[0], showError);
+					ok = mainControl1.Price(lPriceData[0], showError);
 					price = lPriceData[0];
 				}
 				else if(lPriceData.Count > 1)
@@ -338,7 +338,7 @@ namespace BraviFen
 					price = mainControl1.Prices(lPriceData.ToArray());
 					if(price == null)
 					{
-						vorne = false;
+						ok = false;
 					}
 				}
 				foreach(PriceData pd in lPriceData)
@@ -370,7 +370,7 @@ namespace BraviFen
 					dataGridViewDocuments.Rows[selected].Selected = true;
 					ignoreChangeSelection = false;
 				}
-				return vorne;
+				return ok;
 			}
 		}
 		private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -864,22 +864,22 @@ namespace BraviFen
 				}
 				Application.DoEvents();
 				decimal m_Balance = ToDecimal(labelBal.Text);
-				int num_not_printed_nak = 0;
-				int num_not_printed_def = 0;
-				var rrr = new List<DataGridViewRow>();
-				DataGridViewRow ssel = null;
+				int num_printed_overdrawn = 0;
+				int num_printed = 0;
+				var printedRows = new List<DataGridViewRow>();
+				DataGridViewRow selectedRow = null;
 				bool allsel = false;
 				if(dataGridViewDocuments.SelectedRows.Count == 1)
 				{
-					ssel = dataGridViewDocuments.SelectedRows[0];
+					selectedRow = dataGridViewDocuments.SelectedRows[0];
 				}
 				else
 				{
 					allsel = true;
 				}
-				for(int iii = 0; iii < dataGridViewDocuments.Rows.Count; iii++)
+				for(int i = 0; i < dataGridViewDocuments.Rows.Count; i++)
 				{
-					DataGridViewRow r = dataGridViewDocuments.Rows[iii];
+					DataGridViewRow r = dataGridViewDocuments.Rows[i];
 					Doc doc = r.Tag as Doc;
 					if(doc.DoNotPrint)
 					{
@@ -887,7 +887,7 @@ namespace BraviFen
 						num_not_printed++;
 						continue;
 					}
-					rrr.Add(r);
+					printedRows.Add(r);
 					pl += r.Cells[0].Value.ToString() + " : ";
 					dataGridViewDocuments.CurrentCell = r.Cells[1];
 					Application.DoEvents();
@@ -902,11 +902,11 @@ namespace BraviFen
 					{
 						if(m_Balance >= 0)
 						{
-							num_not_printed_def++;
+							num_printed++;
 						}
 						else
 						{
-							num_not_printed_nak++;
+							num_printed_overdrawn++;
 						}
 						string msg = "";
 						foreach(XmlElement el in rslt.ChildNodes)
@@ -927,7 +927,7 @@ namespace BraviFen
 					}
 					else
 					{
-						if(iii == 0)
+						if(i == 0)
 						{
 							mainControl1.Enabled = true;
 							roundButtonPrint.Enabled = true;
@@ -940,7 +940,7 @@ namespace BraviFen
 						}
 					}
 				}
-				pl += "\r\n" + num_not_printed_def.ToString() + Properties.Resources.sent;
+				pl += "\r\n" + num_printed.ToString() + Properties.Resources.sent;
 				dataGridViewDocuments.ClearSelection();
 				pictureBoxPrint.Visible = false;
 				roundButtonPrint.Enabled = false;
@@ -954,11 +954,11 @@ namespace BraviFen
 				}
 				else
 				{
-					foreach(var r in rrr)
+					foreach(var r in printedRows)
 					{
-						if(r == ssel)
+						if(r == selectedRow)
 						{
-							ssel = null;
+							selectedRow = null;
 						}
 						dataGridViewDocuments.Rows.Remove(r);
 						Doc doc = r.Tag as Doc;
@@ -966,9 +966,9 @@ namespace BraviFen
 						currentSet.Documents.Remove(doc);
 					}
 				}
-				if(ssel != null)
+				if(selectedRow != null)
 				{
-					ssel.Selected = true;
+					selectedRow.Selected = true;
 				}
 			}
 			Cursor = Cursors.Default;
@@ -1013,7 +1013,7 @@ namespace BraviFen
 				{
 					Doc d = (Doc) r.Tag;
 					r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
-						VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+						VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 				}
 			}
 		}
@@ -1154,7 +1154,7 @@ namespace BraviFen
 						mainControl1.Registered = dd.Registered = 0;
 						SelectionChanged(false);
 						r.Cells[1].Value = dd.Address = NormalizeAddress(mainControl1.AddressFilter(false,
-							VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0)
+							VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0)
 						));
 						ComputePrices(false, true);
 					}
@@ -1558,7 +1558,7 @@ namespace BraviFen
 			}
 			roundButtonPrint.Enabled = ok;
 		}
-		RectangleF GetAddresseRect(Doc d)
+		RectangleF GetAddressRect(Doc d)
 		{
 			if(d.Registered > 0)
 			{
@@ -1597,7 +1597,7 @@ namespace BraviFen
 				{
 					d1.VsPdf.Pages.Add(d.VsPdf.Pages[k]);
 				}
-				d1.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(d), d1.VsPdf, 0));
+				d1.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(d), d1.VsPdf, 0));
 				d1.International = International(d1.Address);
 				if(d1.International)
 				{
@@ -1706,7 +1706,7 @@ namespace BraviFen
 							dd.Intervals.Add(new Interval(i, j));
 							dd.VsPdf = ExtractPdfPages(d.VsPdf, i, j);
 							dd.Registered = mainControl1.Registered;
-							dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0));
+							dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0));
 							dd.International = International(dd.Address);
 							if(dd.International)
 							{
@@ -1753,7 +1753,7 @@ namespace BraviFen
 							dd.Intervals.Add(new Interval(last_old_page, i - 1));
 							dd.VsPdf = ExtractPdfPages(d.VsPdf, last_old_page, i - 1);
 							dd.Registered = mainControl1.Registered;
-							dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0));
+							dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0));
 							dd.International = International(dd.Address);
 							if(dd.International)
 							{
@@ -1772,7 +1772,7 @@ namespace BraviFen
 						dd.Intervals.Add(new Interval(last_old_page, top));
 						dd.VsPdf = ExtractPdfPages(d.VsPdf, last_old_page, top);
 						dd.Registered = mainControl1.Registered;
-						dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0));
+						dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0));
 						dd.International = International(dd.Address);
 						if(dd.International)
 						{
@@ -1804,7 +1804,7 @@ namespace BraviFen
 								dd.Intervals.Add(new Interval(last_old_page, i - 1));
 								dd.VsPdf = ExtractPdfPages(d.VsPdf, last_old_page, i - 1);
 								dd.Registered = mainControl1.Registered;
-								dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0));
+								dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0));
 								dd.International = International(dd.Address);
 								if(dd.International)
 								{
@@ -1824,7 +1824,7 @@ namespace BraviFen
 						dd.Intervals.Add(new Interval(last_old_page, top));
 						dd.VsPdf = ExtractPdfPages(d.VsPdf, last_old_page, top);
 						dd.Registered = mainControl1.Registered;
-						dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(dd), dd.VsPdf, 0));
+						dd.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(dd), dd.VsPdf, 0));
 						dd.International = International(dd.Address);
 						if(dd.International)
 						{
@@ -1959,11 +1959,11 @@ namespace BraviFen
 			int i = address.LastIndexOfAny(new char [] { '\n', '\r' });
 			if(i > 0)
 			{
-				string ccc = address.Substring(i + 1).ToLower();
-				if(Char.IsLetter(ccc[0]))
+				string lastLine = address.Substring(i + 1).ToLower();
+				if(Char.IsLetter(lastLine[0]))
 				{
-					if(!ccc.StartsWith("de") && !ccc.StartsWith("d-") && !ccc.StartsWith("deutschland") &&
-						!ccc.StartsWith("germany"))
+					if(!lastLine.StartsWith("de") && !lastLine.StartsWith("d-") && !lastLine.StartsWith("deutschland") &&
+						!lastLine.StartsWith("germany"))
 					{
 						return true;
 					}
@@ -2089,7 +2089,7 @@ namespace BraviFen
 							d.VsPdf = pdf;
 							vsViewer1.SetPdf(d.VsPdf, true);
 							RebuildPdf(true, true, true, true, d.GetFrontPages(), d.Registered > 0);
-							d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0));
+							d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0));
 							r.Cells[1].Value = NormalizeAddress(d.Address);
 							r.Selected = true;
 							Cursor = Cursors.Default;
@@ -2395,20 +2395,20 @@ namespace BraviFen
 		{
 			if(dataGridViewDocuments.SelectedRows.Count > 1)
 			{
-				int r = dataGridViewDocuments.SelectedRows.Count;
+				int count = dataGridViewDocuments.SelectedRows.Count;
 				List<DataGridViewRow> rows = new List<DataGridViewRow>();
-				List<int> ss = new List<int>();
+				List<int> selectedIndices = new List<int>();
 				foreach(DataGridViewRow r1 in dataGridViewDocuments.SelectedRows)
 				{
-					ss.Add(r1.Index);
+					selectedIndices.Add(r1.Index);
 				}
-				ss.Sort();
-				var ss1 = new List<DataGridViewRow>();
-				for(int i = 0; i < ss.Count; i++)
+				selectedIndices.Sort();
+				var selectedRows = new List<DataGridViewRow>();
+				for(int i = 0; i < selectedIndices.Count; i++)
 				{
-					ss1.Add(dataGridViewDocuments.Rows[ss[i]]);
+					selectedRows.Add(dataGridViewDocuments.Rows[selectedIndices[i]]);
 				}
-				using(Order o = new Order(ss1))
+				using(Order o = new Order(selectedRows))
 				{
 					if(mergeLocation.IsEmpty)
 					{
@@ -2426,17 +2426,17 @@ namespace BraviFen
 					{
 						mergeLocation = o.Location;
 						mergeSize = o.Size;
-						ss1 = o.Result;
+						selectedRows = o.Result;
 					}
 					else
 					{
 						return;
 					}
 				}
-				Doc to = (Doc) ss1[0].Tag;
-				for(int i = 1; i < ss1.Count; i++)
+				Doc to = (Doc) selectedRows[0].Tag;
+				for(int i = 1; i < selectedRows.Count; i++)
 				{
-					DataGridViewRow r1 = ss1[i];
+					DataGridViewRow r1 = selectedRows[i];
 					rows.Add(r1);
 					Doc d = (Doc) r1.Tag;
 					to.VsPdf.Pages.AddRange(d.VsPdf.Pages.ToArray());
@@ -2491,7 +2491,7 @@ namespace BraviFen
 				}
 				ComputePrices(false, true);
 				EnablePrint();
-				MessageBox.Show(Properties.Resources.merge.Replace("n1", r.ToString()), "BelsaRel");
+				MessageBox.Show(Properties.Resources.merge.Replace("n1", count.ToString()), "BelsaRel");
 			}
 		}
 		private void roundButtonMerge_Click(object sender, EventArgs e)
@@ -2717,7 +2717,7 @@ namespace BraviFen
 					d.Intervals.Add(new Interval(np, np1));
 					d.VsPdf = pdf;
 					d.Registered = mainControl1.Registered;
-					d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0));
+					d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0));
 					d.International = International(d.Address);
 					d.C4 = mainControl1.C4;
 					d.Premium = mainControl1.Premium;
@@ -2780,7 +2780,7 @@ namespace BraviFen
 									d.Intervals.Add(new Interval(np, np1));
 									d.VsPdf = pdf;
 									d.Premium = false;
-									d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0));
+									d.Address = mainControl1.AddressFilter(false, VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0));
 									d.International = International(d.Address);
 									d.C4 = false;
 									d.Registered = 0;
@@ -2919,10 +2919,10 @@ namespace BraviFen
 				string p = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "\\TeamViewerQS_de-MODULE_ID.exe";
 				if(File.Exists(p))
 				{
-					using(Process pp = new Process())
+					using(Process process = new Process())
 					{
-						pp.StartInfo.FileName = p;
-						pp.Start();
+						process.StartInfo.FileName = p;
+						process.Start();
 					}
 				}
 			}
@@ -2948,7 +2948,7 @@ namespace BraviFen
 						DataGridViewComboBoxCell c = (DataGridViewComboBoxCell) r.Cells[6];
 						c.Value = c.Items[0].ToString();
 						r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
-							VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+							VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 					}
 				}
 			}
@@ -2996,7 +2996,7 @@ namespace BraviFen
 			ComputePrices(false, true);
 			Cursor = Cursors.Default;
 		}
-		private void SetRegistrered(int reg)
+		private void SetRegistered(int reg)
 		{
 			Cursor = Cursors.WaitCursor;
 			var items = new List<DataGridViewRow>();
@@ -3025,7 +3025,7 @@ namespace BraviFen
 				SelectionChanged(false);
 				string a;
 				r.Cells[1].Value = a = NormalizeAddress(mainControl1.AddressFilter(false,
-					VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+					VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 				d.Address = a;
 				if(dataGridViewDocuments.SelectedRows.Count == 1 && r.Selected)
 				{
@@ -3041,7 +3041,7 @@ namespace BraviFen
 						r.Cells[6].Value = c.Items[0].ToString();
 						SelectionChanged(false);
 						r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
-							VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+							VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 						ComputePrices(false, true);
 					}
 				}
@@ -3171,7 +3171,7 @@ namespace BraviFen
 						SelectionChanged(false);
 						string a;
 						r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
-							VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+							VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 						if(!ComputePrices(false, false))
 						{
 							Revert(6, true);
@@ -3180,7 +3180,7 @@ namespace BraviFen
 							r.Cells[6].Value = cb.Items[0].ToString();
 							SelectionChanged(false);
 							r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
-								VsViewer.GetText(GetAddresseRect(d), d.VsPdf, 0)));
+								VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 							ComputePrices(false, true);
 						}
 						CheckPages(r);
@@ -3196,19 +3196,19 @@ namespace BraviFen
 		{
 			if(e.ClickedItem == contextMenuStripRegistered.Items[0])
 			{
-				SetRegistrered(0);
+				SetRegistered(0);
 			}
 			if(e.ClickedItem == contextMenuStripRegistered.Items[1])
 			{
-				SetRegistrered(1);
+				SetRegistered(1);
 			}
 			if(e.ClickedItem == contextMenuStripRegistered.Items[2])
 			{
-				SetRegistrered(2);
+				SetRegistered(2);
 			}
 			if(e.ClickedItem == contextMenuStripRegistered.Items[3])
 			{
-				SetRegistrered(3);
+				SetRegistered(3);
 			}
 		}
 		private void contextMenuStripC4_ItemClicked(object sender, ToolStripItemClickedEventArgs e)

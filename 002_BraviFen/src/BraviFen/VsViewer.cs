@@ -81,7 +81,7 @@ namespace BraviFen
             Program.pdfStream = new FileStream(Program.GetTempPath(), FileMode.OpenOrCreate, FileAccess.ReadWrite);
             this.Cursor = Cursors.Arrow;
             selectTool = new ZoomSelectionTool();
-            compoziteSelectGrayTool = null;
+            compositeSelectGrayTool = null;
             textTool = null;
             compositeTextGrayTool = null;
             annotationTool = null;
@@ -117,7 +117,7 @@ namespace BraviFen
             grayTool.ProcessingCommand = new DesaturateCommand();
 			panTool = new PanTool();
 
-			compoziteSelectGrayTool = new CompositeVisualTool(selectTool, grayTool);
+			compositeSelectGrayTool = new CompositeVisualTool(selectTool, grayTool);
             textTool = new TextSelectionTool(new SolidBrush(Color.FromArgb(100, SystemColors.Highlight)));
             compositeTextGrayTool = new CompositeVisualTool(textTool, grayTool);
             annotationTool = new PdfAnnotationTool(true);
@@ -767,7 +767,7 @@ namespace BraviFen
         public void SetVisualTool()
         {
             if (toolStripButtonSelection.Checked)
-                imageViewer1.VisualTool = toolStripButtonColor.Checked ? compoziteSelectGrayTool : selectTool;
+                imageViewer1.VisualTool = toolStripButtonColor.Checked ? compositeSelectGrayTool : selectTool;
             else if (toolStripButtonText.Checked)
             {
                 if (toolStripButtonColor.Checked)
@@ -1354,7 +1354,7 @@ namespace BraviFen
         }
 
         private ZoomSelectionTool selectTool;
-        private CompositeVisualTool compoziteSelectGrayTool = null;
+        private CompositeVisualTool compositeSelectGrayTool = null;
         private TextSelectionTool textTool = null;
         private CompositeVisualTool compositeTextGrayTool = null;
         private PdfAnnotationTool annotationTool = null;
