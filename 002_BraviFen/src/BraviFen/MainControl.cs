@@ -636,7 +636,6 @@ namespace BraviFen
                     document.Load(path);
                 }
                 disableEvent = true;
-                disableEvent = true;
                 if (document.DocumentElement.HasAttribute("stationary"))
                 {
                     textBoxSt.Text = document.DocumentElement.Attributes["stationary"].Value;
@@ -762,7 +761,6 @@ namespace BraviFen
                 this.buttonSaveProfile.Enabled = false;
                 Program.MessageBox(e.Message, Program.messageBoxIcon.error);
                 this.enableProcessing = true;
-                this.disableEvent = false;
                 this.disableEvent = false;
                 return false;
             }
@@ -1310,7 +1308,7 @@ namespace BraviFen
                 return false;
             }
             doc.Dispose();
-            int idx = this.dataGridViewAtts.Rows.Add(new object[] { filePath });
+            this.dataGridViewAtts.Rows.Add(new object[] { filePath });
             this.ParentForm.Cursor = Cursors.Default;
             return true;
         }

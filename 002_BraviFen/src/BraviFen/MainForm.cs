@@ -79,11 +79,11 @@ namespace BraviFen
 			initialSplitterDistance = 160;
 			using(Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\GalviVel\\BelsaRel"))
 			{
-				string vw = k.GetValue("viewer-width", "480").ToString();
+				string vw = k.GetValue("viewer-width", breite).ToString();
 				Int32.TryParse(vw, out viewerWidth);
-				if(viewerWidth < 480)
+				if(viewerWidth < breite)
 				{
-					viewerWidth = 480;
+					viewerWidth = breite;
 				}
 				initialSplitterDistance = Int32.Parse(k.GetValue("split-height", "160").ToString());
 				if(initialSplitterDistance < 160)
@@ -467,8 +467,7 @@ namespace BraviFen
 				{
 					Cursor = Cursors.WaitCursor;
 				}
-				Vintasoft.Imaging.Pdf.PdfDocument copyPdf = null;
-				copyPdf = vsViewer1.RebuildPdf(ref stationary, ref agb, mainControl1.AgbAll, mainControl1.GetAtts(),
+				Vintasoft.Imaging.Pdf.PdfDocument copyPdf = vsViewer1.RebuildPdf(ref stationary, ref agb, mainControl1.AgbAll, mainControl1.GetAtts(),
 					null, true, fitWidth, mainControl1.Duplex, show, forceFrontPages, registered
 				);
 				if(stationary.Length == 0)
@@ -494,8 +493,7 @@ namespace BraviFen
 				var a = Program.service.Rects;
 				if(registered)
 					a[0] = a[3];
-				Vintasoft.Imaging.Pdf.PdfDocument copyPdf = null;
-				copyPdf = vsViewer1.RebuildPdf(ref stationary, ref agb, mainControl1.AgbAll, mainControl1.GetAtts(),
+				Vintasoft.Imaging.Pdf.PdfDocument copyPdf = vsViewer1.RebuildPdf(ref stationary, ref agb, mainControl1.AgbAll, mainControl1.GetAtts(),
 					a, true, fitWidth, mainControl1.Duplex, show, forceFrontPages, registered
 				);
 				if(stationary.Length == 0)
@@ -562,31 +560,31 @@ namespace BraviFen
 					}
 					if(m.Msg == 0x100)
 					{
-						if((int) m.WParam == 34)
+						if((int) m.WParam == (int) Keys.PageDown)
 						{
 							vsViewer1.PageNext();
 						}
-						if((int) m.WParam == 33)
+						if((int) m.WParam == (int) Keys.PageUp)
 						{
 							vsViewer1.PagePrev();
 						}
-						if((int) m.WParam == 36)
+						if((int) m.WParam == (int) Keys.Home)
 						{
 							vsViewer1.PageFirst();
 						}
-						if((int) m.WParam == 35)
+						if((int) m.WParam == (int) Keys.End)
 						{
 							vsViewer1.PageLast();
 						}
-						if((int) m.WParam == 46)
+						if((int) m.WParam == (int) Keys.Delete)
 						{
 							Delete(false);
 						}
-						if((int) m.WParam == 13 && (ModifierKeys & Keys.Control) == Keys.Control)
+						if((int) m.WParam == (int) Keys.Enter && (ModifierKeys & Keys.Control) == Keys.Control)
 						{
 							SplitCurrent();
 						}
-						if((int) m.WParam == 116)
+						if((int) m.WParam == (int) Keys.F5)
 						{
 							Refresh();
 						}
@@ -820,9 +818,8 @@ namespace BraviFen
 				}
 				else
 				{
-					string name = ""; 
-					name = dataGridViewDocuments.Rows[0].Cells[0].Value.ToString() ;
-					XmlElement rslt = Print(((Doc)dataGridViewDocuments.Rows[0].Tag), name, id);
+					string name = dataGridViewDocuments.Rows[0].Cells[0].Value.ToString();
+					XmlElement rslt = Print(doc, name, id);
 					if(rslt != null)
 					{
 						mainControl1.Enabled = false;
@@ -868,14 +865,9 @@ namespace BraviFen
 				int num_printed = 0;
 				var printedRows = new List<DataGridViewRow>();
 				DataGridViewRow selectedRow = null;
-				bool allsel = false;
 				if(dataGridViewDocuments.SelectedRows.Count == 1)
 				{
 					selectedRow = dataGridViewDocuments.SelectedRows[0];
-				}
-				else
-				{
-					allsel = true;
 				}
 				for(int i = 0; i < dataGridViewDocuments.Rows.Count; i++)
 				{
@@ -1118,7 +1110,6 @@ namespace BraviFen
 			}
 			DataGridViewRow r = dataGridViewDocuments.Rows[e.RowIndex];
 			dataGridViewDocuments.CommitEdit(DataGridViewDataErrorContexts.Commit);
-			string v3 = r.Cells[2].Value.ToString();
 			string [] parts = r.Cells[2].Value.ToString().Split(' ');
 			int num_pages = 0;
 			if(parts.Length == 3)
@@ -1140,7 +1131,7 @@ namespace BraviFen
 						else
 						{
                             d.International = new_bool;
-                            mainControl1.International = new_bool; ;
+                            mainControl1.International = new_bool;
                             ComputePrices(false, true);
                         }
 					}
@@ -1315,7 +1306,6 @@ namespace BraviFen
 			if(dataGridViewDocuments.SelectedRows.Count == 1)
 			{
 				DataGridViewRow r = dataGridViewDocuments.SelectedRows[0];
-				bool splitted = false;
 				if(r.Tag == null && dataGridViewDocuments.Rows.Count == 1)
 				{
 					if(File.Exists(currentSet.FilePath))
@@ -1338,7 +1328,6 @@ namespace BraviFen
 					}
 					else
 					{
-						splitted = d.Intervals.Count > 1;
 						mainControl1.International = d.International;
 						vsViewer1.ClearCachedImages();
 						vsViewer1.SetPdf(d.VsPdf, remove);
@@ -1500,7 +1489,6 @@ namespace BraviFen
 			{
 				return;
 			}
-			string v3 = r.Cells[2].Value.ToString();
 			string [] parts = r.Cells[2].Value.ToString().Split(' ');
 			int num_pages = 0;
 			if(parts.Length == 3)
@@ -1614,7 +1602,6 @@ namespace BraviFen
 				currentSet.Documents.Remove(dref);
 			}
 			int nn = dataGridViewDocuments.SelectedRows[0].Index;
-			int mm = nn;
 			dataGridViewDocuments.Rows.RemoveAt(nn);
 			if(dropList.Count > 0)
 			{
@@ -1697,7 +1684,7 @@ namespace BraviFen
 					{
 						for(int i = 1; i <= top; i += num)
 						{
-							int j = i + (int) num - 1;
+							int j = i + num - 1;
 							if(j > top)
 							{
 								j = top;
@@ -2615,7 +2602,6 @@ namespace BraviFen
 				DataGridViewComboBoxCell c = (DataGridViewComboBoxCell) r.Cells[6];
 				c.Value = c.Items[d.Registered].ToString();
 				r.Cells[7].Value = "";
-				r.Cells[7].Value = "";
 				if(d.Intervals.Count > 1)
 				{
 					r.Cells[8].Value = Properties.Resources.check;
@@ -2863,14 +2849,12 @@ namespace BraviFen
 									{
 									}
 								}
-								int cp = 0;
 								using(Vintasoft.Imaging.Pdf.PdfDocument pd = new Vintasoft.Imaging.Pdf.PdfDocument())
 								{
 									foreach(string file in files1)
 									{
 										using(Vintasoft.Imaging.Pdf.PdfDocument pdf = new Vintasoft.Imaging.Pdf.PdfDocument(file, true))
 										{
-											cp += pdf.Pages.Count;
 											pd.Pages.AddRange(pdf.Pages.ToArray());
 										}
 									}
@@ -3040,7 +3024,7 @@ namespace BraviFen
 						mainControl1.Registered = 0;
 						r.Cells[6].Value = c.Items[0].ToString();
 						SelectionChanged(false);
-						r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
+						r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
 							VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 						ComputePrices(false, true);
 					}
@@ -3109,7 +3093,7 @@ namespace BraviFen
 		}
 		private void vsViewer1_SizeChanged(object sender, EventArgs e)
 		{
-			if(vsViewer1.Size.Width >= 480)
+			if(vsViewer1.Size.Width >= breite)
 			{
 				viewerWidth = vsViewer1.Size.Width;
 			}
@@ -3169,8 +3153,7 @@ namespace BraviFen
 						mainControl1.Registered = cb.SelectedIndex;
 						r.Cells[6].Value = cb.Items[cb.SelectedIndex].ToString();
 						SelectionChanged(false);
-						string a;
-						r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
+						r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
 							VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 						if(!ComputePrices(false, false))
 						{
@@ -3179,7 +3162,7 @@ namespace BraviFen
 							mainControl1.Registered = 0;
 							r.Cells[6].Value = cb.Items[0].ToString();
 							SelectionChanged(false);
-							r.Cells[1].Value = d.Address = a = NormalizeAddress(mainControl1.AddressFilter(false,
+							r.Cells[1].Value = d.Address = NormalizeAddress(mainControl1.AddressFilter(false,
 								VsViewer.GetText(GetAddressRect(d), d.VsPdf, 0)));
 							ComputePrices(false, true);
 						}

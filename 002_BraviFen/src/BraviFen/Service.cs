@@ -232,8 +232,6 @@ namespace BraviFen
                 return false;
             }
             // UserName
-            XmlElement xInfo = xe["Message"];
-
             if (xe["Name"] != null)
             {
                 userName = xe["Name"].InnerText;
@@ -761,7 +759,6 @@ namespace BraviFen
         {
             SetProxy();
             string s = "";
-            DateTime start = DateTime.Now;
 
             string xf = MainForm.logXml;
             if (xf.Length > 0)

@@ -106,9 +106,6 @@ namespace BraviFen
             nextPageToolStripMenuItem.Image = toolStripButtonNext.Image;
             lastPageToolStripMenuItem.Image = toolStripButtonLast.Image;
             zoomToRectToolStripMenuItem.Image = toolStripButtonSelection.Image;
-            fitWidthToolStripMenuItem.Image = toolStripButtonFitWidth.Image;
-            fitHeightToolStripMenuItem.Image = toolStripButtonFitHeight.Image;
-            actualViewToolStripMenuItem.Image = toolStripButtonActualView.Image;
 
             selectTool.BuildingFinished += SelectTool_BuildingFinished;
 
@@ -1166,11 +1163,10 @@ namespace BraviFen
         {
             if (AreaChanged != null && area != null)
             {
-                float pageHeight = pdf.Pages[imageViewer1.FocusedIndex].Size.Height / 72.0f * 25.4f;
-                float x = (float)area.Rectangle.X * 25.4f / 72.0f;
-                float width = (float)area.Rectangle.Width * 25.4f / 72.0f;
-                float height = (float)area.Rectangle.Height * 25.4f / 72.0f;
-                float y = 297.0f - height - ((float)area.Rectangle.Y * 25.4f / 72.0f);
+                float x = area.Rectangle.X * 25.4f / 72.0f;
+                float width = area.Rectangle.Width * 25.4f / 72.0f;
+                float height = area.Rectangle.Height * 25.4f / 72.0f;
+                float y = 297.0f - height - (area.Rectangle.Y * 25.4f / 72.0f);
                 if (width > 0 && height > 0)
                 {
                     areaRect = new RectangleF(x, y, width, height);
