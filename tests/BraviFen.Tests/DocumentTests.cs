@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B3, B4, B8 and B13: letters read from the PDFs named at the start, their shipping and their addresses
+    // Letters read from the PDFs named at the start, their shipping and their addresses
     public class DocumentTests : App
     {
         static readonly string[] Max = { "Max Mustermann", "Musterstr. 1", "12345 Berlin" };

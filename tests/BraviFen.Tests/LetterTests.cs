@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B6 and B7: a document split into letters, the letters merged, reordered and deleted
+    // A document split into letters, the letters merged, reordered and deleted
     public class LetterTests : App
     {
         // three letters: Anna (pages 1-2), Bert (3), Carla (4-6); "RECHNUNG" heads each first page, the customer

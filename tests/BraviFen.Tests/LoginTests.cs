@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B1 and B2: the login against the service stand-in, and the proxy the service calls go through
+    // The login against the service stand-in, and the proxy the service calls go through
     public class LoginTests : App
     {
         [Fact]

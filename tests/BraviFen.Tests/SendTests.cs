@@ -16,7 +16,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B9, B10, B14 and B17: prices, sending, the letters' options and queue mode, against the service stand-in
+    // Prices, sending, the letters' options and queue mode, against the service stand-in
     public class SendTests : App
     {
         static readonly string[] Anna = { "Anna Schmidt", "Hauptstr. 5", "10115 Berlin" };

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B2, B11, B15, B16 and B18: the proxy, the profiles, the About box, the help texts and the window's place
+    // The proxy, the profiles, the About box, the help texts and the window's place
     public class SettingsTests : App
     {
         readonly string profiles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BelsaRel");

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace BraviFen.Tests
 {
-    // B5 and B12: the viewer, and what is printed with each letter
+    // The viewer, and what is printed with each letter
     public class ViewerTests : App
     {
         static readonly string[] Address = { "Max Mustermann", "Musterstr. 1", "12345 Berlin" };
