@@ -394,7 +394,13 @@ namespace LEQueue.Tests
             }
             Assert.Equal(new[] { "1.pdf", "3.pdf" }, Directory.GetFiles(a).Select(Path.GetFileName).OrderBy(f => f));
             Assert.Equal(new[] { "2.pdf", "3.pdf" }, Directory.GetFiles(Path.Combine(a, "Processing")).Select(Path.GetFileName).OrderBy(f => f));
+            // the started BraviFen may take a moment to show its command line in /proc
             List<int> started = BraviFens().Except(before).ToList();
+            for (int i = 0; i < 50 && started.Count == 0; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                started = BraviFens().Except(before).ToList();
+            }
             Assert.Single(started);
             Process.GetProcessById(started[0]).Kill();
         }
