@@ -256,7 +256,7 @@ namespace BraviFen
             if (redCheckBoxAuto.Checked)
                 ((ParentForm as Login)).SetVisible();
         }
-    #region Event Handlers for Controls and Toolstrip Bullons
+    #region Event Handlers for Controls and Toolstrip Buttons
 
         /// <summary>
         /// [. Trigger auto login checkbox enabled property]
@@ -355,6 +355,6 @@ namespace BraviFen
             buttonProxy.Enabled = redCheckBoxProxy.Checked;
         }
 
-        #endregion Event Handlers for Controls and Toolstrip Bullons
+        #endregion Event Handlers for Controls and Toolstrip Buttons
     }
 }

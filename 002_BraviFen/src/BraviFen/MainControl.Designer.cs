@@ -523,7 +523,7 @@ namespace BraviFen
             this.checkBoxAgb.Name = "checkBoxAgb";
             this.checkBoxAgb.Radio = false;
             this.checkBoxAgb.UseVisualStyleBackColor = true;
-            this.checkBoxAgb.CheckedChanged += new System.EventHandler(this.checkBoxAgb_CheckedChanged_1);
+            this.checkBoxAgb.CheckedChanged += new System.EventHandler(this.checkBoxAgb_CheckedChanged);
             // 
             // infoButton6
             // 

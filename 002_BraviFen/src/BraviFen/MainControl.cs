@@ -1389,7 +1389,7 @@ namespace BraviFen
             ((this.ParentForm as MainForm)).ComputePrices(false, true);
         }
 
-        private void checkBoxAgb_CheckedChanged_1(object sender, EventArgs e)
+        private void checkBoxAgb_CheckedChanged(object sender, EventArgs e)
         {
             Dirty();
 

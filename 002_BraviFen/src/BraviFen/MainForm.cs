@@ -1153,7 +1153,7 @@ namespace BraviFen
 				mainControl1.International = (bool) r.Cells[3].Value;
 				dataGridViewDocuments.Rows[e.RowIndex].Cells[6].ReadOnly = mainControl1.International;
 				CheckPages(r);
-				UpdateButtons1();
+				UpdateLetterButtons();
 			}
 			if(e.ColumnIndex == 4)
 			{
@@ -1237,7 +1237,7 @@ namespace BraviFen
 			}
 			inRevert = false;
 		}
-		private void UpdateButtons1()
+		private void UpdateLetterButtons()
 		{
 			int pages = 0;
 			bool be = true;
@@ -1352,7 +1352,7 @@ namespace BraviFen
 					toolTip1.SetToolTip(pictureBoxUser, "");
 				}
 			}
-			UpdateButtons1();
+			UpdateLetterButtons();
 			EnableSplit();
 		}
 		private void dataGridViewDocuments_SelectionChanged(object sender, EventArgs e)
@@ -1976,7 +1976,7 @@ namespace BraviFen
 			toolStripMenuItemReload.Enabled = roundButtonReset.Enabled;
 			toolStripMenuItemSplit.Enabled = false;
 			toolStripMenuItemReload.Enabled = true;
-			UpdateButtons1();
+			UpdateLetterButtons();
 			vsViewer1.RemoveArea();
 			Cursor = Cursors.Default;
 		}
@@ -2867,7 +2867,7 @@ namespace BraviFen
 					}
 				}
 				EnablePrint();
-				UpdateButtons1();
+				UpdateLetterButtons();
 			}
 		}
 		private void dataGridViewDocuments_DragDrop(object sender, DragEventArgs e)
@@ -2937,7 +2937,7 @@ namespace BraviFen
 				}
 			}
 			ComputePrices(false, true);
-			UpdateButtons1();
+			UpdateLetterButtons();
 			Cursor = Cursors.Default;
 		}
 		private void CheckC4(bool check)
